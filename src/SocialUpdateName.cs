@@ -1,0 +1,25 @@
+using MiniJSON;
+using UnityEngine.SocialPlatforms;
+
+
+using Jsoner = MiniJSON.Json;
+
+using UnityEngine;
+
+public class SocialUpdateName : MonoBehaviour
+{
+	public UILabel label;
+
+	/// <summary>
+	/// Message handler: copies the stored player name into the label.
+	/// </summary>
+	void OnUserLoaded()
+	{
+		label.text = DataModel.PlayerInfo.PlayerName;
+	}
+	
+	void OnClick()
+	{
+			DataModel.PlayerInfo.PlayerName = label.text;
+	}
+}

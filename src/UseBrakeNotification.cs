@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Carries no members or behaviour.
+/// </summary>
+public class UseBrakeNotification : MonoBehaviour 
+{
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Disable parent transform.
+/// </summary>
+public class disableParentTransform : MonoBehaviour {
+    public disableParentTransform()
+    {
+    }
+
+    /// <summary>
+    /// Deactivating the parent hides this object too; a root object has a null parent here.
+    /// </summary>
+    public void DisableGameObjectEvent(){
+		transform.parent.gameObject.SetActive (false);
+	}
+	
+}
