@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Facebook.MiniJSON;
-using Cynelio;
 
 public class CountryUtils
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Cynelio;
 using CodeStage.AntiCheat.Detectors;
 
 public class GameSingleton : MonoBehaviour {

@@ -133,7 +133,7 @@ public class Inventory : MonoBehaviour, ISaveable, ISerializable
         // Ownership is checked before TryToPurchase so an owned item is never charged again.
         if (IsInInventory(item)) return PurchaseResult.AlreadyInInventory;
         var result = TryToPurchase(item);
-        if (result != PurchaseResult.Successful) return result;
+        if (result != PurchaseResult.Success) return result;
         if (item.itemType == BuyableItemType.Car)
         {
             boughtCars.Add(item as CarBuyableItem);

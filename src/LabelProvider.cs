@@ -1,5 +1,4 @@
 using UnityEngine;
-using Cynelio;
 
 /// <summary>
 /// A data-only component exposing a label and an animation set in the Inspector.

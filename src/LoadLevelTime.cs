@@ -1,5 +1,4 @@
 using UnityEngine;
-using Cynelio;
 
 public class LoadLevelTime : MonoBehaviourExt
 {

@@ -29,7 +29,7 @@ public class PauseFingerDown : MonoBehaviour
         var race = DataModel.RaceManager.CurrentRace;
 
         // Taps before the start or after the finish are ignored.
-        if (race.Status != RaceState.Racing && race.Status != RaceState.Paused)
+        if (race.Status != RaceState.Playing && race.Status != RaceState.Paused)
         {
             return;
         }

@@ -25,7 +25,7 @@ public class SocialLoginButton : MonoBehaviour
         }
         else
         {
-            SocialPlayer.Login();
+            SocialPlayer.Login(null);
         }
     }
 }

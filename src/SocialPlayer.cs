@@ -10,7 +10,6 @@ using Jsoner = MiniJSON.Json;
 using UnityEngine;
 
 using GooglePlayGames;
-using GooglePlayGames.BasicApi;
 
 /// <summary>
 /// Static entry point for achievements, leaderboards and sign-in through Unity's Social API, which

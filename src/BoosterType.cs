@@ -1,0 +1,7 @@
+public enum BoosterType
+{
+    Fuel,
+    Health,
+    Money,
+    Scores,
+}

@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The shop's items by id, loaded through AssetsLoader once each. Reached in races too, for the
+/// stats of fitted items.
+/// </summary>
+public class GarageManager
+{
+    private static GarageManager instance;
+
+    public static GarageManager Instance
+    {
+        get { return instance ?? (instance = new GarageManager()); }
+    }
+
+    private readonly Dictionary<string, BuyableItemView> items = new Dictionary<string, BuyableItemView>();
+
+    /// <summary>
+    /// Null when no item has this id.
+    /// </summary>
+    public BuyableItemView GetItem(string id)
+    {
+        BuyableItemView item;
+        if (!items.TryGetValue(id, out item) || item == null)
+        {
+            var directory = AssetsLoader.GetItemDirectory(id);
+            item = directory == null ? null : AssetsLoader.Load(id, directory);
+            items[id] = item;
+        }
+        return item;
+    }
+
+    public CarBuyableItemView GetCar(string id)
+    {
+        return GetItem(id) as CarBuyableItemView;
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine.Advertisements;
+
+public interface IVideoAds
+{
+    bool CanShowVideo();
+
+    void ShowVideo(Action<ShowResult> completed);
+}

@@ -1,0 +1,8 @@
+public enum PurchaseResult
+{
+    Success,
+    WrongType,
+    NotEnoughGold,
+    AlreadyInInventory,
+    LowLevel,
+}

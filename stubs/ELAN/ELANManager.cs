@@ -1,0 +1,22 @@
+// Stand-in for the ELAN local notifications plug-in: it keeps the notifications scheduled.
+using System;
+using System.Collections.Generic;
+
+public static class ELANManager
+{
+    public class Notification
+    {
+        public string title;
+        public string message;
+        public DateTime fireTime;
+    }
+
+    public static readonly List<Notification> Scheduled = new List<Notification>();
+
+    public static void SendNotification(string title, string message, long delaySeconds, bool sound, bool vibrate)
+    {
+        Scheduled.Add(new Notification { title = title, message = message, fireTime = DateTime.Now.AddSeconds(delaySeconds) });
+    }
+
+    public static void CancelAllNotifications() { Scheduled.Clear(); }
+}

@@ -1,0 +1,58 @@
+// Stand-in for Google Mobile Ads: a plain ad service whose banner shows and hides, and whose
+// interstitial loads at once, plays when shown and closes.
+using System;
+using UnityEngine;
+
+namespace GoogleMobileAds.Api
+{
+    public enum AdPosition { Top, Bottom }
+
+    public class AdSize
+    {
+        public static readonly AdSize Banner = new AdSize();
+    }
+
+    public class AdRequest
+    {
+        public class Builder
+        {
+            public AdRequest Build() { return new AdRequest(); }
+        }
+    }
+
+    public class BannerView
+    {
+        public static int Created;
+        public bool IsShown { get; private set; }
+
+        public BannerView(string adUnitId, AdSize size, AdPosition position) { Created++; }
+        public void LoadAd(AdRequest request) { IsShown = true; }
+        public void Show() { IsShown = true; }
+        public void Hide() { IsShown = false; }
+    }
+
+    public class InterstitialAd
+    {
+        public event EventHandler<EventArgs> AdLoaded;
+        public event EventHandler<EventArgs> AdFailedToLoad;
+        public event EventHandler<EventArgs> AdClosed;
+        bool loaded;
+
+        public InterstitialAd(string adUnitId) { }
+
+        public void LoadAd(AdRequest request)
+        {
+            loaded = true;
+            if (AdLoaded != null) AdLoaded(this, EventArgs.Empty);
+        }
+
+        public void Show()
+        {
+            if (!loaded) return;
+            Engine.Output.WriteLine("Ads: interstitial shown");
+            if (AdClosed != null) AdClosed(this, EventArgs.Empty);
+        }
+
+        public void Destroy() { loaded = false; }
+    }
+}

@@ -1,0 +1,29 @@
+// Stand-in for the engine's video ads service (UnityEngine.Advertisements): a plain service
+// whose video plays and closes.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult { Failed, Skipped, Finished }
+
+    public class ShowOptions
+    {
+        public bool pause;
+        public Action<ShowResult> resultCallback;
+    }
+
+    public static class Advertisement
+    {
+        static bool initialized;
+        public static bool isSupported { get { return true; } }
+        public static bool allowPrecache { get; set; }
+        public static void Initialize(string appId, bool testMode) { initialized = true; }
+        public static bool isReady(string placement) { return initialized; }
+
+        public static void Show(string placement, ShowOptions options)
+        {
+            Engine.Output.WriteLine("Ads: video played");
+            if (options != null && options.resultCallback != null) options.resultCallback(ShowResult.Finished);
+        }
+    }
+}
