@@ -12,7 +12,7 @@ public class Inventory : MonoBehaviour, ISaveable, ISerializable
 
     public List<CarBuyableItem> boughtCars;
 
-    public List<string> upgrades;
+    public List<string> upgrades = new List<string>();
 
     public void ResetInventory()
     {

@@ -179,7 +179,7 @@ public class PlayerInfo : ISaveable, ISerializable
         }
     }
     [HideInInspector]
-    public RaceCombos raceCombos;
+    public RaceCombos raceCombos = new RaceCombos();
     
 	/// <summary>
 	/// Returns true only when the country actually changed; only then is the profile saved.

@@ -1,0 +1,50 @@
+// The scenes, built in code as the engine would load them: placeholder objects holding the game's
+// scripts, their fields set as the scene files would set them.
+using UnityEngine;
+
+public static class Scenes
+{
+    public static void Register()
+    {
+        Engine.RegisterScene(Constants.Scenes.LOADING, Loading);
+        Engine.RegisterScene(Constants.Scenes.MENU, StartMenu);
+        Engine.RegisterScene(Constants.Scenes.MAP_MENU, () => { });
+        Engine.RegisterScene(Constants.Scenes.CAR_SHOP, () => { });
+        Engine.RegisterScene(Constants.Scenes.CITY_DAY, () => { });
+    }
+
+    static GameObject Node(string name, Transform parent = null)
+    {
+        var go = new GameObject(name);
+        if (parent != null) go.transform.parent = parent;
+        return go;
+    }
+
+    static UILabel Label(string name, Transform parent, string text = "")
+    {
+        var label = Node(name, parent).AddComponent<UILabel>();
+        label.text = text;
+        return label;
+    }
+
+    /// <summary>What the game sets up first, kept for the whole run; then on to the menu.</summary>
+    static void Loading()
+    {
+        var game = Node("GameSingleton");
+        game.AddComponent<GameSingleton>();
+        game.AddComponent<DontDestroy>();
+        Node("DataModel").AddComponent<DataModel>();
+        var loom = Node("Loom");
+        loom.AddComponent<Loom>();
+        loom.AddComponent<DontDestroy>();
+        var next = Node("LoadLevelTime").AddComponent<LoadLevelTime>();
+        next.levelName = Constants.Scenes.MENU;
+    }
+
+    static void StartMenu()
+    {
+        var ui = Node("UI");
+        var gold = Node("Gold", ui.transform).AddComponent<MoneyObserver>();
+        gold.goldLabel = Label("Label", gold.transform);
+    }
+}
