@@ -67,6 +67,15 @@ public class GameHost
             case "press": Required<TBPress>(a[0]).Press(); break;
             case "fingerdown": Required<TBFingerDown>(a[0]).FingerDown(); break;
             case "fingerup": Required<TBFingerUp>(a[0]).FingerUp(); break;
+            case "touch":
+                Input.HostTouches(new Touch
+                {
+                    position = new Vector2(Number(a[0]), Number(a[1])),
+                    phase = a.Length > 2 ? (TouchPhase)Enum.Parse(typeof(TouchPhase), a[2], true) : TouchPhase.Began,
+                    tapCount = a.Length > 3 ? int.Parse(a[3]) : 1
+                });
+                break;
+            case "untouch": Input.HostTouches(); break;
             case "tilt": Input.HostTilt(new Vector3(Number(a[0]), Number(a[1]), a.Length > 2 ? Number(a[2]) : 0)); break;
             case "pinch":
                 FingerGestures.Pinch(new Vector2(Number(a[0]), Number(a[1])), new Vector2(Number(a[2]), Number(a[3])),
@@ -129,13 +138,17 @@ public class GameHost
     public void ShowScreen()
     {
         output.WriteLine("Scene " + Application.loadedLevelName);
+        var race = DataModel.RaceManager == null ? null : DataModel.RaceManager.CurrentRace;
+        if (race != null && Application.loadedLevelName == race.Id)
+            output.WriteLine(string.Format(CultureInfo.InvariantCulture, "Race {0} distance {1:0.00} points {2:0} gold {3} fuel {4:0.0} health {5:0.0}",
+                race.Status, (float)race.Distance, (float)race.PointsWithBonus, (int)race.Gold, race.Fuel, race.Health));
         foreach (var root in Engine.RootObjects) ShowTree(root.transform, 0);
     }
 
     void ShowTree(Transform t, int depth)
     {
         var go = t.gameObject;
-        if (!go.activeSelf || (go.hideFlags & HideFlags.HideInHierarchy) != 0) return;
+        if (!go.activeSelf || ((go.hideFlags | t.hideFlags) & HideFlags.HideInHierarchy) != 0) return;
         var labels = go.GetComponents<UILabel>().Select(l => " \"" + l.text + "\"");
         output.WriteLine(new string(' ', depth * 2) + go.name + string.Concat(labels));
         foreach (Transform child in t) ShowTree(child, depth + 1);
@@ -159,7 +172,7 @@ public class GameHost
         var unityObject = value as UnityEngine.Object;
         if (!ReferenceEquals(unityObject, null)) return unityObject == null ? "null" : unityObject.name + " (" + value.GetType().Name + ")";
         if (value is float) return ((float)value).ToString("0.###", CultureInfo.InvariantCulture);
-        if (value is System.Collections.ICollection && !(value is string)) return value.GetType().Name + "[" + ((System.Collections.ICollection)value).Count + "]";
+        if (value is System.Collections.ICollection && !(value is string)) return (value is Array ? value.GetType().GetElementType().Name : value.GetType().Name.Split('`')[0]) + "[" + ((System.Collections.ICollection)value).Count + "]";
         return value.ToString();
     }
 }

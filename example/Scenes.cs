@@ -2,7 +2,7 @@
 // scripts, their fields set as the scene files would set them.
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
     public static void Register()
     {
@@ -10,14 +10,26 @@ public static class Scenes
         Engine.RegisterScene(Constants.Scenes.MENU, StartMenu);
         Engine.RegisterScene(Constants.Scenes.MAP_MENU, () => { });
         Engine.RegisterScene(Constants.Scenes.CAR_SHOP, () => { });
-        Engine.RegisterScene(Constants.Scenes.CITY_DAY, () => { });
+        Engine.RegisterScene(Constants.Scenes.CITY_DAY, CityDay);
     }
 
-    static GameObject Node(string name, Transform parent = null)
+    static GameObject Node(string name, Transform parent = null, float x = 0, float y = 0, float z = 0)
     {
         var go = new GameObject(name);
         if (parent != null) go.transform.parent = parent;
+        go.transform.localPosition = new Vector3(x, y, z);
         return go;
+    }
+
+    static T Add<T>(string name, Transform parent = null) where T : Component
+    {
+        return Node(name, parent).AddComponent<T>();
+    }
+
+    /// <summary>A prefab: objects that live only to be copied.</summary>
+    static GameObject Prefab(System.Func<GameObject> build)
+    {
+        return Engine.CreateAsset(build);
     }
 
     static UILabel Label(string name, Transform parent, string text = "")
@@ -46,5 +58,6 @@ public static class Scenes
         var ui = Node("UI");
         var gold = Node("Gold", ui.transform).AddComponent<MoneyObserver>();
         gold.goldLabel = Label("Label", gold.transform);
+        Add<StartRaceButton>("Start", ui.transform).scene = Constants.Scenes.CITY_DAY;
     }
 }

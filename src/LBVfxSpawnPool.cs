@@ -7,5 +7,25 @@ public class LBVfxSpawnPool : MonoBehaviour
 {
     public static LBVfxSpawnPool instance;
 
-    public void Despawn(ParticleSystem effect) { throw new System.NotImplementedException(); }
+    public SpawnPool pool;
+
+    private void Awake()
+    {
+        instance = this;
+    }
+
+    /// <summary>
+    /// Returns an effect to the pool; one that the pool did not spawn is put away.
+    /// </summary>
+    public void Despawn(ParticleSystem effect)
+    {
+        if (pool != null && pool.IsSpawned(effect.transform))
+        {
+            pool.Despawn(effect.transform);
+        }
+        else
+        {
+            effect.gameObject.SetActive(false);
+        }
+    }
 }

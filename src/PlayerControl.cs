@@ -36,7 +36,7 @@ public class PlayerControl : MonoBehaviourExt {
 	float lastDistance;
 	int lastDirDetectionCounts = 0;
 	private void UseFuel(float delta) {
-		
+		DataModel.RaceManager.CurrentRace.Fuel -= delta * Constants.Default.FUEL_USAGE_FACTOR * Time.deltaTime;
 	}
 	
 	void Update () {

@@ -1,10 +1,11 @@
 /// <summary>
-/// Where a race stands; values change only while Playing or Killed.
+/// Where a race stands; values change only while Playing or Killed. Playing comes first, as a new
+/// race is Playing while its constructor fills fuel and health.
 /// </summary>
 public enum RaceState
 {
-    Lobby,
     Playing,
+    Lobby,
     Paused,
     Killed,
     Aborted,

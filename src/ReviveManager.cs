@@ -1,11 +1,45 @@
 using UnityEngine;
 
 /// <summary>
-/// Offers the revive when the race is killed, else shows the finish window.
+/// When the race is killed: offers the revive buttons while revives remain, else shows the finish
+/// window.
 /// </summary>
 public class ReviveManager : MonoBehaviour
 {
     public static ReviveManager Instance { get; private set; }
 
-    public void HideAndShowFinishWindow() { throw new System.NotImplementedException(); }
+    public reviveButtonTime[] reviveButtons;
+    public GameObject finishWindow;
+
+    private void Awake()
+    {
+        Instance = this;
+    }
+
+    public void OfferRevive()
+    {
+        if (DataModel.RaceManager.CurrentRace.CanRevive(ReviveReason.VideoAd) == ReviveStatus.AllUsed)
+        {
+            HideAndShowFinishWindow();
+            return;
+        }
+        foreach (var button in reviveButtons)
+        {
+            button.gameObject.SetActive(true);
+        }
+    }
+
+    public void HideRevive()
+    {
+        foreach (var button in reviveButtons)
+        {
+            button.gameObject.SetActive(false);
+        }
+    }
+
+    public void HideAndShowFinishWindow()
+    {
+        HideRevive();
+        finishWindow.SetActive(true);
+    }
 }

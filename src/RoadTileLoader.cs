@@ -99,6 +99,7 @@ public class RoadTileLoader : MonoBehaviour {
 			nextTile = PoolManager.Pools["Levels"].Spawn(spawnObj).GetComponent<RoadTile>();
 			nextTile.transform.position = lastTile.endPoint.position;
 			nextTile.transform.rotation = lastTile.endPoint.rotation;
+			checkFuelSpawn(nextTile.transform.position, nextTile.transform.forward);
 
 			// Appending rebuilds the splines, so car offsets and poses are saved before and
 			// reapplied after.

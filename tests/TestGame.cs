@@ -25,6 +25,16 @@ public class TestGame
         return this;
     }
 
+    /// <summary>Boots and starts a race from the menu's start button.</summary>
+    public TestGame StartRace()
+    {
+        Boot();
+        Run("click UI/Start", "frames 1");
+        return this;
+    }
+
+    public static Race Race { get { return DataModel.RaceManager.CurrentRace; } }
+
     public string Run(params string[] commands)
     {
         Output.GetStringBuilder().Clear();

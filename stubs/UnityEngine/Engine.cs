@@ -67,12 +67,39 @@ namespace UnityEngine
             foreach (var b in live)
                 if (!b.started && b.isActiveAndEnabled) { b.started = true; Invoke(b, "Start", null); }
             if (Time.timeScale > 0)
+            {
                 foreach (var b in Behaviours()) if (b.started && b.isActiveAndEnabled) Invoke(b, "FixedUpdate", null);
+                MoveBodies();
+            }
             foreach (var b in Behaviours()) if (b.started && b.isActiveAndEnabled) Invoke(b, "Update", null);
             RunCoroutines();
             foreach (var b in Behaviours()) if (b.started && b.isActiveAndEnabled) Invoke(b, "LateUpdate", null);
             Input.EndFrame();
             EndOfFrame();
+        }
+
+        /// <summary>
+        /// The physics step, without collisions: a body held by a joint takes its connected body's
+        /// pose, any other non-kinematic body moves by its velocity.
+        /// </summary>
+        static void MoveBodies()
+        {
+            foreach (var root in roots.ToList())
+                ForSubtree(root, c =>
+                {
+                    var body = c as Rigidbody;
+                    if (body == null || body.isKinematic || !body.gameObject.activeInHierarchy) return;
+                    var joint = body.GetComponent<HingeJoint>();
+                    var t = body.transform;
+                    if (joint != null && joint.connectedBody != null)
+                    {
+                        var target = joint.connectedBody.transform;
+                        if (Time.deltaTime > 0) body.velocity = (target.position - t.position) / Time.deltaTime;
+                        t.position = target.position;
+                        t.rotation = target.rotation;
+                    }
+                    else t.position += body.velocity * Time.deltaTime;
+                });
         }
 
         /// <summary>Carries out what waits for the end of a frame: destroys, then a scene load.</summary>

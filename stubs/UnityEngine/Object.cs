@@ -15,7 +15,7 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
-        public string name;
+        public virtual string name { get; set; }
         public HideFlags hideFlags;
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
@@ -150,8 +150,9 @@ namespace UnityEngine
         public GameObject gameObject
         {
             get { return owner; }
-            internal set { owner = value; name = value.name; }
+            internal set { owner = value; }
         }
+        public override string name { get { return owner.name; } set { owner.name = value; } }
         public Transform transform { get { return owner.transform; } }
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
