@@ -139,7 +139,7 @@ public class GameHost
     {
         output.WriteLine("Scene " + Application.loadedLevelName);
         var race = DataModel.RaceManager == null ? null : DataModel.RaceManager.CurrentRace;
-        if (race != null && Application.loadedLevelName == race.Id)
+        if (race != null && GamePlayManager.instance != null)
             output.WriteLine(string.Format(CultureInfo.InvariantCulture, "Race {0} distance {1:0.00} points {2:0} gold {3} fuel {4:0.0} health {5:0.0}",
                 race.Status, (float)race.Distance, (float)race.PointsWithBonus, (int)race.Gold, race.Fuel, race.Health));
         foreach (var root in Engine.RootObjects) ShowTree(root.transform, 0);

@@ -59,6 +59,7 @@ public static partial class Scenes
         shake.animationName = "shake";
 
         Controls(gui.transform);
+        GameOverWindows(manager, gui.transform);
         Effects(car, camera.GetComponent<Camera>(), reflection);
     }
 
@@ -201,6 +202,50 @@ public static partial class Scenes
         var wheel = Add<SteerengWheel>("Wheel", slider.transform);
         wheel.slider = slider;
         slider.Listener = wheel.gameObject;
+    }
+
+    /// <summary>The pause button, the revive offer and the finish window.</summary>
+    static void GameOverWindows(GameObject manager, Transform gui)
+    {
+        var pause = Add<PauseFingerDown>("Pause", gui);
+        pause.tb_down = pause.gameObject.AddComponent<TBFingerDown>();
+        gui.gameObject.AddComponent<GameBackButton>();
+        typeof(GameBackButton).GetField("backButton", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .SetValue(gui.GetComponent<GameBackButton>(), pause);
+
+        var revive = manager.AddComponent<ReviveManager>();
+        var offer = Node("Revive", gui);
+        revive.reviveButtons = new[] { ReviveReason.Gold, ReviveReason.VideoAd }.Select(reason =>
+        {
+            var button = Add<reviveButtonTime>(reason == ReviveReason.Gold ? "ReviveGold" : "ReviveVideo", offer.transform);
+            button.reason = reason;
+            button.slider = Add<UISlider>("Slider", button.transform);
+            button.tbTap = button.gameObject.AddComponent<TBFingerDown>();
+            return button;
+        }).ToArray();
+
+        var finish = Node("Finish", gui);
+        var rows = finish.AddComponent<GameFinishScrollDelegate>();
+        rows.pointsLabel = Label("Points", finish.transform);
+        rows.goldLabel = Label("Gold", finish.transform);
+        rows.prefab = Prefab(() =>
+        {
+            var row = Node("Row").AddComponent<ScrollItemPropertyView>();
+            row.captionLabel = Label("Caption", row.transform);
+            row.valueLabel = Label("Value", row.transform);
+            row.moneyLabel = Label("Money", row.transform);
+            return row.gameObject;
+        }).GetComponent<ScrollItemPropertyView>();
+        var list = finish.AddComponent<ScrollView>();
+        list.scrollDelegate = rows;
+        list.grid = Node("Rows", finish.transform).transform;
+        var restart = Add<StartRaceButton>("Restart", finish.transform);
+        restart.reload = true;
+        var menu = Add<ButtonHide>("Menu", finish.transform);
+        menu.testShow = Add<TestShow>("Panel", menu.transform);
+        menu.testShow.gameObject.SetActive(false);
+        revive.finishWindow = finish;
+        finish.SetActive(false);
     }
 
     /// <summary>The scene's effect scripts on placeholder objects.</summary>

@@ -1,5 +1,6 @@
 // The scenes, built in code as the engine would load them: placeholder objects holding the game's
 // scripts, their fields set as the scene files would set them.
+using System.Collections.Generic;
 using UnityEngine;
 
 public static partial class Scenes
@@ -49,6 +50,23 @@ public static partial class Scenes
         var loom = Node("Loom");
         loom.AddComponent<Loom>();
         loom.AddComponent<DontDestroy>();
+        var configurator = Node("Configurator");
+        configurator.AddComponent<DontDestroy>();
+        configurator.AddComponent<Configurator>().configurations = new List<Configuration>
+        {
+            new Configuration
+            {
+                name = "Android", bundleID = Constants.Android.APP_ID,
+                platformConfigs = new List<PlatformConfiguration>
+                {
+                    new PlatformConfiguration
+                    {
+                        platform = RuntimePlatform.Android, unityAdsID = "YOUR_UNITY_ADS_ID",
+                        admobBannerID = "YOUR_ADMOB_BANNER_ID", admobInterstitialID = Constants.Android.ADMOB_FULL_SCREEN_ID
+                    }
+                }
+            }
+        };
         var next = Node("LoadLevelTime").AddComponent<LoadLevelTime>();
         next.levelName = Constants.Scenes.MENU;
     }

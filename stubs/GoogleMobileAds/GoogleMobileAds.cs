@@ -1,5 +1,5 @@
 // Stand-in for Google Mobile Ads: a plain ad service whose banner shows and hides, and whose
-// interstitial loads at once, plays when shown and closes.
+// interstitial loads at once, plays when shown and closes on the next frame.
 using System;
 using UnityEngine;
 
@@ -50,7 +50,19 @@ namespace GoogleMobileAds.Api
         {
             if (!loaded) return;
             Engine.Output.WriteLine("Ads: interstitial shown");
-            if (AdClosed != null) AdClosed(this, EventArgs.Empty);
+            var player = new GameObject("Interstitial").AddComponent<Player>();
+            player.ad = this;
+        }
+
+        class Player : MonoBehaviour
+        {
+            public InterstitialAd ad;
+            void Awake() { DontDestroyOnLoad(gameObject); }
+            void Update()
+            {
+                Destroy(gameObject);
+                if (ad.AdClosed != null) ad.AdClosed(ad, EventArgs.Empty);
+            }
         }
 
         public void Destroy() { loaded = false; }

@@ -15,15 +15,19 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         static bool initialized;
+        /// <summary>Whether a video is there to show, and how the next one ends (a test may choose).</summary>
+        public static bool VideoAvailable = true;
+        public static ShowResult NextResult = ShowResult.Finished;
+
         public static bool isSupported { get { return true; } }
         public static bool allowPrecache { get; set; }
         public static void Initialize(string appId, bool testMode) { initialized = true; }
-        public static bool isReady(string placement) { return initialized; }
+        public static bool isReady(string placement) { return initialized && VideoAvailable; }
 
         public static void Show(string placement, ShowOptions options)
         {
-            Engine.Output.WriteLine("Ads: video played");
-            if (options != null && options.resultCallback != null) options.resultCallback(ShowResult.Finished);
+            Engine.Output.WriteLine("Ads: video " + NextResult);
+            if (options != null && options.resultCallback != null) options.resultCallback(NextResult);
         }
     }
 }

@@ -38,7 +38,7 @@ namespace UnityEngine
 
         static bool IsPlainData(Type t)
         {
-            return t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t);
+            return t.IsClass && t != typeof(string) && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t);
         }
 
         internal static void CopyFields(object from, object to, Dictionary<Object, Object> map)
