@@ -87,6 +87,8 @@ public class GameHost
                 Find(a[1]).SendMessage("OnTriggerEnter", Find(a[0]).GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
                 break;
             case "show": if (a.Length == 0) ShowScreen(); else ShowObject(Find(a[0])); break;
+            case "suspend": Engine.Broadcast("OnApplicationPause", true); break;
+            case "resume": Engine.Broadcast("OnApplicationPause", false); break;
             case "quit": Application.Quit(); break;
             default: output.WriteLine("error: unknown command " + command); break;
         }

@@ -23,7 +23,7 @@ public static partial class Scenes
 
         var tiles = new List<Transform> { Tile(0, 0), Tile(1, 0), Tile(2, 0), Tile(3, 15) };
         Pool("Levels", tiles);
-        var traffic = Pool("Traffic", new List<Transform> { TrafficCar("Sedan", 4.5f), TrafficCar("Van", 5.5f) });
+        var traffic = Pool("Traffic", new List<Transform> { TrafficCar("Sedan", 4.5f, false), TrafficCar("Van", 5.5f, false) });
         vfx.pool = traffic;
 
         var road = Node("Road");
@@ -107,17 +107,21 @@ public static partial class Scenes
         }).transform;
     }
 
-    static Transform TrafficCar(string name, float length)
+    /// <summary>A traffic car of the race (MobCar) or of the menu (FakeMobCar).</summary>
+    static Transform TrafficCar(string name, float length, bool fake)
     {
         return Prefab(() =>
         {
             var car = Node(name);
             car.layer = LayerMask.NameToLayer("MobLayer");
-            car.AddComponent<Rigidbody>();
-            car.AddComponent<BoxCollider>().size = new Vector3(2.2f, 1.5f, length);
             car.AddComponent<MeshRenderer>();
             car.transform.localScale = new Vector3(2.2f, 1.5f, length);
-            car.AddComponent<CarCollideJoint>();
+            if (!fake)
+            {
+                car.AddComponent<Rigidbody>();
+                car.AddComponent<BoxCollider>().size = new Vector3(2.2f, 1.5f, length);
+                car.AddComponent<CarCollideJoint>();
+            }
             var visuals = car.AddComponent<mobCarVisuals>();
             System.Func<string, GameObject[]> lights = n => new[] { Node(n, car.transform) };
             visuals.lightBeam = Node("LightBeam", car.transform);
@@ -126,7 +130,8 @@ public static partial class Scenes
             visuals.backFlares = lights("BackFlare");
             visuals.backFlaresReflections = lights("BackFlareReflection");
             visuals.reflectionLOD = Node("ReflectionLOD", car.transform);
-            car.AddComponent<MobCar>().visuals = visuals;
+            if (fake) car.AddComponent<FakeMobCar>().visuals = visuals;
+            else car.AddComponent<MobCar>().visuals = visuals;
             return car;
         }).transform;
     }

@@ -1,6 +1,7 @@
 // The scenes, built in code as the engine would load them: placeholder objects holding the game's
 // scripts, their fields set as the scene files would set them.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes
@@ -9,7 +10,7 @@ public static partial class Scenes
     {
         Engine.RegisterScene(Constants.Scenes.LOADING, Loading);
         Engine.RegisterScene(Constants.Scenes.MENU, StartMenu);
-        Engine.RegisterScene(Constants.Scenes.MAP_MENU, () => { });
+        Engine.RegisterScene(Constants.Scenes.MAP_MENU, MapMenu);
         Engine.RegisterScene(Constants.Scenes.CAR_SHOP, () => { });
         Engine.RegisterScene(Constants.Scenes.CITY_DAY, CityDay);
     }
@@ -67,15 +68,102 @@ public static partial class Scenes
                 }
             }
         };
+        Node("BannerAds").AddComponent<BannerAds>();
+        Node("MoneyManager").AddComponent<MoneyManager>();
+        foreach (var kept in new[] { Node("LocalPushes").AddComponent<LocalPushes>().gameObject, Node("GUIWaiter").AddComponent<GUIWaiter>().gameObject })
+            kept.AddComponent<DontDestroy>();
         var next = Node("LoadLevelTime").AddComponent<LoadLevelTime>();
         next.levelName = Constants.Scenes.MENU;
     }
 
-    static void StartMenu()
+    /// <summary>The gold, the start button and the back key, in both menus.</summary>
+    static Transform MenuBase()
     {
         var ui = Node("UI");
         var gold = Node("Gold", ui.transform).AddComponent<MoneyObserver>();
         gold.goldLabel = Label("Label", gold.transform);
         Add<StartRaceButton>("Start", ui.transform).scene = Constants.Scenes.CITY_DAY;
+        ui.AddComponent<MainMenuBackButton>();
+        MenuRoad();
+        return ui.transform;
+    }
+
+    static void StartMenu()
+    {
+        var ui = MenuBase();
+        Add<ShowWindowOnClick>("Exit", ui).windowType = ObreDor.Windows.WindowType.ExitWindow;
+        Add<timeScaleOnClick>("Play", ui);
+        Add<PlatformEnabler>("GameCenter", ui).platform = RuntimePlatform.IPhonePlayer;
+        var android = Add<PlatformEnabler>("GooglePlayOnly", ui);
+        android.platform = RuntimePlatform.Android;
+        android.on = true;
+
+        var options = Add<MusicOptions>("Options", ui);
+        options.musicSlider = Add<UISlider>("Music", options.transform);
+        options.soundSlider = Add<UISlider>("Sound", options.transform);
+        foreach (var method in new[] { "OnClickMinusMusic", "OnClickPlusMusic", "OnClickMinusSound", "OnClickPlusSound" })
+        {
+            var button = Add<UIButtonMessage>(method.Substring(7), options.transform);
+            button.target = options.gameObject;
+            button.functionName = method;
+        }
+        var controls = Node("Controls", options.transform);
+        var keys = ChoiceButtons<SetControllOnClick>(controls.transform, "Keys", "Tilt");
+        keys[0].type = Constants.ControllType.KEYS;
+        keys[1].type = Constants.ControllType.TILT;
+        var cameras = ChoiceButtons<SetCameraOnClick>(controls.transform, "Near", "Far");
+        cameras[0].type = Constants.CameraType.NEAR;
+        cameras[1].type = Constants.CameraType.DEFAULT;
+
+        Add<ButtonShowNever>("NeverLogin", ui);
+        var coins = Add<CoinsBuyButton>("Coins", ui);
+        coins.key = "coins_pack_1";
+        coins.costLabel = Label("Cost", coins.transform, "0.99$");
+        Add<SendMailButton>("Mail", ui);
+        Add<ButtonRate>("Rate", ui);
+        ui.gameObject.AddComponent<RateMeController>();
+        Add<ButtonFreeStuff>("FreeStuff", ui);
+        Label("Version", ui).gameObject.AddComponent<VersionLabel>();
+
+        var achievement = Add<AchievementWindow>("Achievement", ui);
+        achievement.achievementShowable = Add<Showable>("Popup", achievement.transform);
+        achievement.titleLabel = Label("Title", achievement.achievementShowable.transform);
+        achievement.descriptionLabel = Label("Description", achievement.achievementShowable.transform);
+        achievement.achievementShowable.gameObject.SetActive(false);
+    }
+
+    /// <summary>A row of buttons of which one is chosen; each dims the others.</summary>
+    static T[] ChoiceButtons<T>(Transform parent, params string[] names) where T : MonoBehaviour
+    {
+        var buttons = names.Select(n => Add<T>(n, parent)).ToArray();
+        var textures = buttons.Select(b => b.gameObject.AddComponent<UITexture>()).ToArray();
+        for (int i = 0; i < buttons.Length; i++)
+        {
+            var others = textures.Where((t, j) => j != i).ToArray();
+            var choice = (object)buttons[i];
+            if (choice is SetControllOnClick) { ((SetControllOnClick)choice).me = textures[i]; ((SetControllOnClick)choice).others = others; }
+            else { ((SetCameraOnClick)choice).me = textures[i]; ((SetCameraOnClick)choice).others = others; }
+        }
+        return buttons;
+    }
+
+    static void MapMenu()
+    {
+        MenuBase();
+    }
+
+    /// <summary>The road behind the menu, with its own traffic.</summary>
+    static void MenuRoad()
+    {
+        Node("GameManager").AddComponent<GamePlayManager>().environment = GamePlayManager.EnvironmentSitation.DAY;
+        var tiles = new List<Transform> { Tile(0, 0) };
+        Pool("Levels", tiles);
+        Pool("Traffic", new List<Transform> { TrafficCar("Sedan", 4.5f, true), TrafficCar("Van", 5.5f, true) });
+        var road = Node("Road");
+        var loader = road.AddComponent<RoadTileLoader>();
+        loader.prefabs = tiles;
+        loader.splineTracks = LaneX.Select((x, i) => Add<BezierSplineComponent>("Lane" + i, road.transform)).ToList();
+        loader.tracksSpeed = LaneSpeed.ToList();
+        road.AddComponent<MenuTrafficGenerator>();
     }
 }

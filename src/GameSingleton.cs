@@ -18,6 +18,8 @@ public class GameSingleton : MonoBehaviour {
 		// One saved sound volume drives both NGUI and Master Audio. It defaults to 1 when nothing
 		// is saved.
 		NGUITools.soundVolume = MasterAudio.MasterVolumeLevel = PlayerPrefs.GetFloat("sound_volume", 1f);
+		Constants.Default.controllType = (Constants.ControllType)PlayerPrefs.GetInt("control", (int)Constants.ControllType.KEYS);
+		Constants.Default.GameCameraSettings = (Constants.CameraType)PlayerPrefs.GetInt("GameCameraSettings", (int)Constants.CameraType.NEAR);
 
 		ObscuredCheatingDetector.StartDetection(CheaterDetected);
 	}

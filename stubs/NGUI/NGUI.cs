@@ -1,4 +1,5 @@
-// Stand-in for the NGUI UI kit: widgets as plain state (labels, sprites, textures, sliders), the
+// Stand-in for the NGUI UI kit: widgets as plain state (labels, sprites, textures, sliders), button
+// messages, the
 // UI camera's touch id, the UI sound volume, and Localization read from Resources/Localization.txt.
 using System.Collections.Generic;
 using UnityEngine;
@@ -31,6 +32,15 @@ public class UISlider : MonoBehaviour
 
     /// <summary>Kept within 0..1.</summary>
     public float value { get { return rawValue; } set { rawValue = Mathf.Clamp01(value); } }
+}
+
+/// <summary>A button that sends a message to its target when clicked.</summary>
+public class UIButtonMessage : MonoBehaviour
+{
+    public GameObject target;
+    public string functionName;
+
+    void OnClick() { target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver); }
 }
 
 public class UICamera : MonoBehaviour
