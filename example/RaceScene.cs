@@ -21,17 +21,9 @@ public static partial class Scenes
         manager.AddComponent<GameSystem>();
         var vfx = manager.AddComponent<LBVfxSpawnPool>();
 
-        var tiles = new List<Transform> { Tile(0, 0), Tile(1, 0), Tile(2, 0), Tile(3, 15) };
-        Pool("Levels", tiles);
         var traffic = Pool("Traffic", new List<Transform> { TrafficCar("Sedan", 4.5f, false), TrafficCar("Van", 5.5f, false) });
         vfx.pool = traffic;
-
-        var road = Node("Road");
-        var loader = road.AddComponent<RoadTileLoader>();
-        loader.prefabs = tiles;
-        loader.splineTracks = LaneX.Select((x, i) => Add<BezierSplineComponent>("Lane" + i, road.transform)).ToList();
-        loader.tracksSpeed = LaneSpeed.ToList();
-        road.AddComponent<TrafficGenerator>();
+        Road(new List<Transform> { Tile(0, 0), Tile(1, 0), Tile(2, 0), Tile(3, 15) }).gameObject.AddComponent<TrafficGenerator>();
 
         var gui = Node("GUI");
         var opposing = Node("OpposingLane", gui.transform);
@@ -61,6 +53,17 @@ public static partial class Scenes
         Controls(gui.transform);
         GameOverWindows(manager, gui.transform);
         Effects(car, camera.GetComponent<Camera>(), reflection);
+    }
+
+    /// <summary>The road's tile pool and its loader, with the lanes the traffic drives on.</summary>
+    static RoadTileLoader Road(List<Transform> tiles)
+    {
+        Pool("Levels", tiles);
+        var loader = Add<RoadTileLoader>("Road");
+        loader.prefabs = tiles;
+        loader.splineTracks = LaneX.Select((x, i) => Add<BezierSplineComponent>("Lane" + i, loader.transform)).ToList();
+        loader.tracksSpeed = LaneSpeed.ToList();
+        return loader;
     }
 
     static SpawnPool Pool(string name, List<Transform> prefabs)

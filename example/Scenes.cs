@@ -156,14 +156,7 @@ public static partial class Scenes
     static void MenuRoad()
     {
         Node("GameManager").AddComponent<GamePlayManager>().environment = GamePlayManager.EnvironmentSitation.DAY;
-        var tiles = new List<Transform> { Tile(0, 0) };
-        Pool("Levels", tiles);
         Pool("Traffic", new List<Transform> { TrafficCar("Sedan", 4.5f, true), TrafficCar("Van", 5.5f, true) });
-        var road = Node("Road");
-        var loader = road.AddComponent<RoadTileLoader>();
-        loader.prefabs = tiles;
-        loader.splineTracks = LaneX.Select((x, i) => Add<BezierSplineComponent>("Lane" + i, road.transform)).ToList();
-        loader.tracksSpeed = LaneSpeed.ToList();
-        road.AddComponent<MenuTrafficGenerator>();
+        Road(new List<Transform> { Tile(0, 0) }).gameObject.AddComponent<MenuTrafficGenerator>();
     }
 }
