@@ -11,7 +11,7 @@ public static partial class Scenes
         Engine.RegisterScene(Constants.Scenes.LOADING, Loading);
         Engine.RegisterScene(Constants.Scenes.MENU, StartMenu);
         Engine.RegisterScene(Constants.Scenes.MAP_MENU, MapMenu);
-        Engine.RegisterScene(Constants.Scenes.CAR_SHOP, () => { });
+        Engine.RegisterScene(Constants.Scenes.CAR_SHOP, CarShop);
         Engine.RegisterScene(Constants.Scenes.CITY_DAY, CityDay);
     }
 
@@ -92,6 +92,7 @@ public static partial class Scenes
     {
         var ui = MenuBase();
         Add<ShowWindowOnClick>("Exit", ui).windowType = ObreDor.Windows.WindowType.ExitWindow;
+        Add<CheckGarageUpdates>("Garage", ui).icon = Node("New", GameHost.Find("UI/Garage").transform);
         Add<timeScaleOnClick>("Play", ui);
         Add<PlatformEnabler>("GameCenter", ui).platform = RuntimePlatform.IPhonePlayer;
         var android = Add<PlatformEnabler>("GooglePlayOnly", ui);

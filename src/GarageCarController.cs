@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The car shown in the shop.
+/// The car shown in the shop: the player's current car with its fitted items, or the car being
+/// previewed.
 /// </summary>
 public class GarageCarController : MonoBehaviour
 {
@@ -9,7 +10,39 @@ public class GarageCarController : MonoBehaviour
 
     public CarBuyableItemView currentCar;
 
-    public void PreviewCar(CarBuyableItemView view, CarBuyableItem item) { throw new System.NotImplementedException(); }
+    private void Awake()
+    {
+        Instance = this;
+    }
 
-    public void RevertBack() { throw new System.NotImplementedException(); }
+    private void Start()
+    {
+        RevertBack();
+    }
+
+    /// <summary>
+    /// Shows the car of the view with the item's fitted parts; the item is what a purchase buys.
+    /// </summary>
+    public void PreviewCar(CarBuyableItemView view, CarBuyableItem item)
+    {
+        if (currentCar != null)
+        {
+            Destroy(currentCar.gameObject);
+        }
+        currentCar = (CarBuyableItemView)Instantiate(view);
+        currentCar.transform.parent = transform;
+        currentCar.transform.localPosition = Vector3.zero;
+        // A car not owned is shown as a copy of the shop's entry, which stays as it is.
+        currentCar.CarBuyableItem = item == view.CarBuyableItem ? (CarBuyableItem)item.Clone() : item;
+        currentCar.CarBuyableItem.Preview(currentCar.carResources);
+    }
+
+    /// <summary>
+    /// Shows the player's current car again.
+    /// </summary>
+    public void RevertBack()
+    {
+        var car = DataModel.Inventory.CurrentCar;
+        PreviewCar(GarageManager.Instance.GetCar(car.id), car);
+    }
 }

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
 
 /// <summary>
 /// The shop's items by id, loaded through AssetsLoader once each. Reached in races too, for the
@@ -33,5 +35,14 @@ public class GarageManager
     public CarBuyableItemView GetCar(string id)
     {
         return GetItem(id) as CarBuyableItemView;
+    }
+
+    /// <summary>
+    /// Every item of a type, in the order of their ids.
+    /// </summary>
+    public List<BuyableItemView> GetItems(BuyableItemType type)
+    {
+        return Resources.LoadAll("Garage/" + type).OfType<GameObject>()
+            .Select(asset => GetItem(asset.GetComponent<BuyableItemView>().Id)).ToList();
     }
 }

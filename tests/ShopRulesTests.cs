@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using Xunit;
+
+/// <summary>The rules purchases and car stats rest on.</summary>
+public class ShopRulesTests
+{
+    public ShopRulesTests()
+    {
+        new TestGame().Boot();
+    }
+
+    static BuyableItem Item(string id) { return GarageManager.Instance.GetItem(id).BuyableItem; }
+
+    [Fact]
+    public void PurchaseChecksOwnershipThenLevelThenTypeThenGold()
+    {
+        var inventory = DataModel.Inventory;
+        DataModel.PlayerInfo.Gold = 800;
+
+        Assert.Equal(PurchaseResult.AlreadyInInventory, inventory.Purchase(Item("CarCorvette")));
+        Assert.Equal(PurchaseResult.LowLevel, inventory.Purchase(Item("DiskSport")));
+        Assert.Equal(PurchaseResult.NotEnoughGold, inventory.Purchase(Item("UpgradeNitro")));
+        var notForGold = new Price { canBuyForGold = false, gold = 10 };
+        Assert.Equal(PurchaseResult.WrongType, notForGold.Buy());
+        Assert.Equal(800, (int)DataModel.PlayerInfo.Gold);
+        Assert.Equal(PurchaseResult.Success, inventory.Purchase(Item("DiskChrome")));
+        Assert.Equal(400, (int)DataModel.PlayerInfo.Gold);
+        Assert.Equal(PurchaseResult.AlreadyInInventory, inventory.Purchase(Item("DiskChrome")));
+    }
+
+    [Fact]
+    public void CanBuyNeedsAPriceAndTheGoldAndAnExactBalanceIsEnough()
+    {
+        DataModel.PlayerInfo.Gold = 300;
+
+        Assert.True(new Price { gold = 300 }.CanBuy());
+        Assert.False(new Price { gold = 301 }.CanBuy());
+        Assert.False(new Price { gold = 0 }.CanBuy());
+    }
+
+    [Fact]
+    public void OwnershipIsPerCarForPartsAndGlobalForCarsAndUpgrades()
+    {
+        var inventory = DataModel.Inventory;
+        DataModel.PlayerInfo.Gold = 10000;
+        inventory.Purchase(Item("ColorRed"));
+        inventory.Purchase(Item("UpgradeTurbo"));
+        var second = (CarBuyableItem)Item("CarMustang");
+        inventory.Purchase(second);
+
+        Assert.True(inventory.IsInInventory(Item("ColorRed")));
+        Assert.True(inventory.IsInInventory(second));
+        Assert.True(inventory.IsInInventory(Item("UpgradeTurbo")));
+        Assert.False(inventory.IsInInventory(Item("VynilFlames")));
+        Assert.DoesNotContain("ColorRed", second.boughtItemsId);
+    }
+
+    [Fact]
+    public void SlotsArePaddedToTenAndFittedItemsAddTheirBonuses()
+    {
+        var car = new CarBuyableItem { itemBonus = 1.1f, buyableItemIds = new List<string>(), boughtItemsId = new List<string>() };
+        var saved = car.Save();
+        saved["slots"] = new List<object> { "", "ColorRed" };
+        car.Load(saved);
+
+        Assert.Equal(10, car.Slots.Count);
+        Assert.Equal(100f, car.Fuel);
+        car.Slots[(int)BuyableItemType.Disk] = "DiskChrome";
+        car.Slots[(int)BuyableItemType.Vynil] = "VynilStripes";
+        Assert.Equal(100f, car.Fuel);
+        car.ResetStats();
+        Assert.Equal(120f, car.Fuel, 3);
+        Assert.Equal(150f, car.Health, 3);
+        Assert.Equal(1.1f + 0.05f + 0.05f + 0.1f, car.CarBonus, 3);
+    }
+}
