@@ -37,6 +37,17 @@ public class GameHost
         for (int i = 0; i < count && !HasQuit; i++) Engine.Step(FrameSeconds);
     }
 
+    /// <summary>Runs frames in real time, for answers from the network.</summary>
+    public void Wait(float seconds)
+    {
+        var end = DateTime.UtcNow.AddSeconds(seconds);
+        while (DateTime.UtcNow < end && !HasQuit)
+        {
+            Engine.Step(FrameSeconds);
+            System.Threading.Thread.Sleep((int)(FrameSeconds * 1000));
+        }
+    }
+
     /// <summary>Runs one command line; unknown commands and missing objects are reported, not thrown.</summary>
     public void Execute(string line)
     {
@@ -59,7 +70,9 @@ public class GameHost
         {
             case "frames": Frames(a.Length > 0 ? int.Parse(a[0]) : 1); break;
             case "seconds": Frames((int)Math.Round(Number(a[0]) / FrameSeconds)); break;
+            case "wait": Wait(Number(a[0])); break;
             case "load": Application.LoadLevel(a[0]); Engine.EndOfFrame(); output.WriteLine("Scene " + Application.loadedLevelName); break;
+            case "type": Required<UILabel>(a[0]).text = string.Join(" ", a.Skip(1)); break;
             case "click": Find(a[0]).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver); break;
             case "keydown": Input.HostKeyDown(Key(a[0])); break;
             case "keyup": Input.HostKeyUp(Key(a[0])); break;

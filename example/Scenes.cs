@@ -126,6 +126,17 @@ public static partial class Scenes
         Add<ButtonFreeStuff>("FreeStuff", ui);
         Label("Version", ui).gameObject.AddComponent<VersionLabel>();
 
+        ui.gameObject.AddComponent<HighScoresBestSenders>();
+        var social = Add<SocialPlayer>("Social", ui);
+        Add<SocialLoginButton>("Login", social.transform);
+        Add<SocialLoginButton>("LoginOnce", social.transform).hideIfLogined = true;
+        Add<SocialOpenAchievements>("Achievements", social.transform);
+        Add<SocialOpenLeaderboards>("Leaderboards", social.transform);
+        var profile = Add<SocialUpdateName>("Profile", ui);
+        profile.label = Label("Name", profile.transform);
+        var cloud = Add<Window>("Cloud", ui);
+        Add<ButtonRestoreProgress>("Restore", cloud.transform).window = cloud;
+
         var achievement = Add<AchievementWindow>("Achievement", ui);
         achievement.achievementShowable = Add<Showable>("Popup", achievement.transform);
         achievement.titleLabel = Label("Title", achievement.achievementShowable.transform);

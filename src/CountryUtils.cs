@@ -8,7 +8,7 @@ public class CountryUtils
 	{
 		// The callback always receives a Country. After a download error its fields stay unset, so
 		// IsValid is false.
-		Loom.Download("http://ip-api.com/json", null, result => {
+		Loom.Download(Environment.GetEnvironmentVariable("COUNTRY_SERVICE_URL") ?? "http://ip-api.com/json", null, result => {
 			Country country = new Country();
 
 			if(!result.HasError)

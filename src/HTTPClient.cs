@@ -11,7 +11,7 @@ public class HTTPClient
 {
 	private static string SERVER_ROOT {
 		get {
-			return "http://game-server.example";
+			return Environment.GetEnvironmentVariable ("GAME_SERVER_ROOT") ?? "http://game-server.example";
 		}
 	}
 

@@ -19,7 +19,7 @@ public class Loom : MonoBehaviour
 	public delegate void WWWCallback (Result<string> result);
 
 	public static void Download (string url, IEnumerable<KeyValuePair<string, string>> parameters, WWWCallback callback) {
-		Handle (null, "localhost", callback);
+		Instance.StartCoroutine (Instance.DownloadIEnumerator (url, parameters, callback));
 	}
 
 	IEnumerator DownloadIEnumerator (string url, IEnumerable<KeyValuePair<string, string>> parameters, WWWCallback callback) {

@@ -108,12 +108,11 @@ public class SocialPlayer : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Returns without invoking the callback when the user is already authenticated, so callers
-	/// waiting on it get no answer in that case.
+	/// A user already authenticated is answered at once, without signing in again.
 	/// </summary>
 	public static void Login(Action<bool> callback)
 	{
-		if (LocalUser.authenticated) return;
+		if (LocalUser.authenticated) { GameServerClient.CallCallback(callback, true); return; }
         Social.localUser.Authenticate((success) =>
         {
             if(success){

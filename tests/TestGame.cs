@@ -13,6 +13,15 @@ public class TestGame
     public readonly StringWriter Output = new StringWriter();
     public readonly GameHost Host;
 
+    /// <summary>The game server stand-in, on this machine, for every test.</summary>
+    public static readonly GameServer Server = new GameServer();
+
+    static TestGame()
+    {
+        System.Environment.SetEnvironmentVariable("GAME_SERVER_ROOT", Server.Url);
+        System.Environment.SetEnvironmentVariable("COUNTRY_SERVICE_URL", Server.Url + "/json");
+    }
+
     public TestGame()
     {
         Host = new GameHost(Output);
@@ -40,6 +49,13 @@ public class TestGame
         Output.GetStringBuilder().Clear();
         foreach (var command in commands) Host.Execute(command);
         return Output.ToString();
+    }
+
+    /// <summary>Runs frames in real time until the condition holds (at most five seconds).</summary>
+    public bool WaitFor(Func<bool> condition)
+    {
+        for (int i = 0; i < 100 && !condition(); i++) Host.Wait(0.05f);
+        return condition();
     }
 
     public static string Label(string path)

@@ -40,6 +40,7 @@ namespace UnityEngine
             Input.Reset();
             PlayerPrefs.Reload();
             Resources.Reset();
+            Social.Reset();
         }
 
         public static void RegisterScene(string name, Action builder)

@@ -52,6 +52,14 @@ namespace UnityEngine
         public static readonly Dictionary<string, long> Scores = new Dictionary<string, long>();
 
         public static ILocalUser localUser { get { return user; } }
+
+        /// <summary>A fresh start of the program: signed out, nothing reported.</summary>
+        internal static void Reset()
+        {
+            user.authenticated = false;
+            Progress.Clear();
+            Scores.Clear();
+        }
         public static void ShowAchievementsUI() { Engine.Output.WriteLine("Social: achievements shown"); }
         public static void ShowLeaderboardUI() { Engine.Output.WriteLine("Social: leaderboards shown"); }
 
