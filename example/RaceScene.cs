@@ -217,9 +217,7 @@ public static partial class Scenes
     {
         var pause = Add<PauseFingerDown>("Pause", gui);
         pause.tb_down = pause.gameObject.AddComponent<TBFingerDown>();
-        gui.gameObject.AddComponent<GameBackButton>();
-        typeof(GameBackButton).GetField("backButton", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-            .SetValue(gui.GetComponent<GameBackButton>(), pause);
+        SetSerialized(gui.gameObject.AddComponent<GameBackButton>(), "backButton", pause);
 
         var revive = manager.AddComponent<ReviveManager>();
         var offer = Node("Revive", gui);

@@ -28,6 +28,12 @@ public static partial class Scenes
         return Node(name, parent).AddComponent<T>();
     }
 
+    /// <summary>Sets a private [SerializeField] field, as a scene file sets it.</summary>
+    static void SetSerialized(Component component, string field, object value)
+    {
+        component.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(component, value);
+    }
+
     /// <summary>A prefab: objects that live only to be copied.</summary>
     static GameObject Prefab(System.Func<GameObject> build)
     {

@@ -15,8 +15,7 @@ public static partial class Scenes
         var coins = Add<CoinsBuyButton>("Coins", ui.transform);
         coins.key = "coins_pack_1";
         var top = Add<GarageTopText>("TopText", ui.transform);
-        typeof(GarageTopText).GetField("carLabel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-            .SetValue(top, Label("Label", top.transform));
+        SetSerialized(top, "carLabel", Label("Label", top.transform));
 
         var list = Add<TestShow>("List", ui.transform);
         var loader = list.gameObject.AddComponent<ScrollViewLoader>();
@@ -54,9 +53,7 @@ public static partial class Scenes
         back.scrollView = loader;
         back.carShopUpdates = badges;
         back.gameObject.AddComponent<Showable>();
-        var escape = ui.AddComponent<CarShopBackButton>();
-        typeof(CarShopBackButton).GetField("backButton", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-            .SetValue(escape, back.gameObject);
+        SetSerialized(ui.AddComponent<CarShopBackButton>(), "backButton", back.gameObject);
         var logo = Add<Showable>("Logo", ui.transform);
         logo.gameObject.SetActive(false);
 
