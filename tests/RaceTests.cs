@@ -86,7 +86,9 @@ public class RaceTests
         game.Run("touch 100 100 began");
         Assert.True(TouchInput.isTouchDown());
         Assert.False(TouchInput.isTap());
-        game.Run("frames 3", "untouch", "frames 1");
+        game.Run("frames 3", "touch 100 100 ended");
+        Assert.True(TouchInput.isTouchUp());
+        game.Run("untouch", "frames 1");
         Assert.True(TouchInput.isTap());
 
         game.Run("touch 100 100", "frames 1");

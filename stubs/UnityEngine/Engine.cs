@@ -239,6 +239,7 @@ namespace UnityEngine
         static bool Ready(object wait)
         {
             if (wait is WaitUntilTime) return Time.time >= ((WaitUntilTime)wait).time;
+            if (wait is WaitUntilFrame) return Time.frameCount >= ((WaitUntilFrame)wait).frame;
             if (wait is WWW) return ((WWW)wait).isDone;
             if (wait is Coroutine) return ((Coroutine)wait).finished;
             return true;
@@ -258,21 +259,20 @@ namespace UnityEngine
                 var current = top.Current;
                 if (current is WaitForSeconds) co.waitingFor = new WaitUntilTime { time = Time.time + ((WaitForSeconds)current).seconds };
                 else if (current is IEnumerator) { co.stack.Push((IEnumerator)current); continue; }
-                else co.waitingFor = current ?? new object();
+                else co.waitingFor = current ?? new WaitUntilFrame { frame = Time.frameCount + 1 };
                 return;
             }
             co.finished = true;
         }
 
         class WaitUntilTime { public float time; }
+        class WaitUntilFrame { public int frame; }
 
         static void RunCoroutines()
         {
             foreach (var co in coroutines.ToList())
             {
                 if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) { coroutines.Remove(co); co.finished = true; continue; }
-                if (co.waitingFor != null && !(co.waitingFor.GetType() == typeof(object)) && !Ready(co.waitingFor)) continue;
-                if (co.waitingFor != null && co.waitingFor.GetType() == typeof(object)) co.waitingFor = null;
                 Advance(co);
                 if (co.finished) coroutines.Remove(co);
             }
