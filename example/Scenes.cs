@@ -115,10 +115,10 @@ public static partial class Scenes
             button.functionName = method;
         }
         var controls = Node("Controls", options.transform);
-        var keys = ChoiceButtons<SetControllOnClick>(controls.transform, "Keys", "Tilt");
+        var keys = ChoiceButtons<SetControllOnClick>(controls.transform, (b, me, others) => { b.me = me; b.others = others; }, "Keys", "Tilt");
         keys[0].type = Constants.ControllType.KEYS;
         keys[1].type = Constants.ControllType.TILT;
-        var cameras = ChoiceButtons<SetCameraOnClick>(controls.transform, "Near", "Far");
+        var cameras = ChoiceButtons<SetCameraOnClick>(controls.transform, (b, me, others) => { b.me = me; b.others = others; }, "Near", "Far");
         cameras[0].type = Constants.CameraType.NEAR;
         cameras[1].type = Constants.CameraType.DEFAULT;
 
@@ -151,16 +151,13 @@ public static partial class Scenes
     }
 
     /// <summary>A row of buttons of which one is chosen; each dims the others.</summary>
-    static T[] ChoiceButtons<T>(Transform parent, params string[] names) where T : MonoBehaviour
+    static T[] ChoiceButtons<T>(Transform parent, System.Action<T, UITexture, UITexture[]> wire, params string[] names) where T : MonoBehaviour
     {
         var buttons = names.Select(n => Add<T>(n, parent)).ToArray();
         var textures = buttons.Select(b => b.gameObject.AddComponent<UITexture>()).ToArray();
         for (int i = 0; i < buttons.Length; i++)
         {
-            var others = textures.Where((t, j) => j != i).ToArray();
-            var choice = (object)buttons[i];
-            if (choice is SetControllOnClick) { ((SetControllOnClick)choice).me = textures[i]; ((SetControllOnClick)choice).others = others; }
-            else { ((SetCameraOnClick)choice).me = textures[i]; ((SetCameraOnClick)choice).others = others; }
+            wire(buttons[i], textures[i], textures.Where((t, j) => j != i).ToArray());
         }
         return buttons;
     }
