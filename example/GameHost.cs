@@ -185,6 +185,8 @@ public class GameHost
     {
         if (value == null) return "null";
         var unityObject = value as UnityEngine.Object;
+        var material = value as Material;
+        if (material != null) return material.name + " (Material " + material.color + ", " + Describe(material.mainTexture) + ")";
         if (!ReferenceEquals(unityObject, null)) return unityObject == null ? "null" : unityObject.name + " (" + value.GetType().Name + ")";
         if (value is float) return ((float)value).ToString("0.###", CultureInfo.InvariantCulture);
         if (value is System.Collections.ICollection && !(value is string)) return (value is Array ? value.GetType().GetElementType().Name : value.GetType().Name.Split('`')[0]) + "[" + ((System.Collections.ICollection)value).Count + "]";

@@ -98,8 +98,10 @@ public static partial class Scenes
     {
         var ui = MenuBase();
         Add<ShowWindowOnClick>("Exit", ui).windowType = ObreDor.Windows.WindowType.ExitWindow;
-        Add<CheckGarageUpdates>("Garage", ui).icon = Node("New", GameHost.Find("UI/Garage").transform);
-        Add<timeScaleOnClick>("Play", ui);
+        var garage = Add<CheckGarageUpdates>("Garage", ui);
+        garage.icon = Node("New", garage.transform);
+        garage.gameObject.AddComponent<LoadSceneOnClick>().scene = Constants.Scenes.CAR_SHOP;
+        Add<timeScaleOnClick>("Play", ui).gameObject.AddComponent<LoadSceneOnClick>().scene = Constants.Scenes.MAP_MENU;
         Add<PlatformEnabler>("GameCenter", ui).platform = RuntimePlatform.IPhonePlayer;
         var android = Add<PlatformEnabler>("GooglePlayOnly", ui);
         android.platform = RuntimePlatform.Android;

@@ -37,14 +37,29 @@ public class BuyButton : MonoBehaviour
             properties[i].SetActive(i < rows.Count);
             if (i < rows.Count)
             {
-                properties[i].Init(rows[i].caption, rows[i].value);
+                properties[i].Init(Localization.Get(rows[i].caption), Localization.Get(rows[i].value));
             }
         }
     }
 
     private void OnClick()
     {
+        if (item == null)
+        {
+            return;
+        }
         var inventory = DataModel.Inventory;
+        var car = GarageCarController.Instance.currentCar;
+        if (item.itemType != BuyableItemType.Car)
+        {
+            // A part is bought for the car shown, which must be owned; it becomes the current car
+            // so that the purchase is recorded on it.
+            if (!inventory.IsCarInInventory(car.Id))
+            {
+                return;
+            }
+            inventory.SaveCarProperties();
+        }
         var result = inventory.Purchase(item);
         if (result == PurchaseResult.NotEnoughGold)
         {
@@ -56,7 +71,6 @@ public class BuyButton : MonoBehaviour
             Windows.Show(Windows.WindowType.OkWindow);
             return;
         }
-        var car = GarageCarController.Instance.currentCar;
         if (item.itemType != BuyableItemType.Car)
         {
             car.Apply(item);

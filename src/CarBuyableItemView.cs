@@ -51,7 +51,11 @@ public class CarBuyableItemView : BuyableItemView
 		BuyableItemView prev = GarageManager.Instance.GetItem(currentId);
 
 		if (prev == null)
+		{
+			// Nothing is fitted in this slot: the car is shown afresh, without the preview.
+			GarageCarController.Instance.PreviewCar(GarageManager.Instance.GetCar(Id), car);
 			return;
+		}
 
 		prev.Preview(carResources, false);
 	}

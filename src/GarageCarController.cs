@@ -18,6 +18,7 @@ public class GarageCarController : MonoBehaviour
     private void Start()
     {
         RevertBack();
+        GarageTopText.RevertView();
     }
 
     /// <summary>
@@ -32,6 +33,9 @@ public class GarageCarController : MonoBehaviour
         currentCar = (CarBuyableItemView)Instantiate(view);
         currentCar.transform.parent = transform;
         currentCar.transform.localPosition = Vector3.zero;
+        // The shown car is painted on a copy of its material, so a preview leaves the shop's entry
+        // as it is.
+        currentCar.carResources.bodyMaterial = new Material(currentCar.carResources.bodyMaterial);
         // A car not owned is shown as a copy of the shop's entry, which stays as it is.
         currentCar.CarBuyableItem = item == view.CarBuyableItem ? (CarBuyableItem)item.Clone() : item;
         currentCar.CarBuyableItem.Preview(currentCar.carResources);

@@ -29,8 +29,7 @@ public class GarageTopText : MonoBehaviour
         {
             return;
         }
-
-        
+        instance.carLabel.text = item.label;
     }
 
     public static void RevertView()

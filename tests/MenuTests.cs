@@ -125,6 +125,18 @@ public class MenuTests
     }
 
     [Fact]
+    public void ThePlayButtonOpensTheMapMenuWhoseStartButtonStartsARace()
+    {
+        var game = new TestGame().Boot();
+
+        game.Run("click UI/Play", "frames 1");
+        Assert.Equal("MapMenu", Application.loadedLevelName);
+        game.Run("click UI/Start", "frames 1");
+        Assert.Equal("City_DAY", Application.loadedLevelName);
+        Assert.Equal(RaceState.Playing, TestGame.Race.Status);
+    }
+
+    [Fact]
     public void TheBannerIsCreatedOnceAndShownOnlyInTheMenus()
     {
         var created = GoogleMobileAds.Api.BannerView.Created;

@@ -13,7 +13,7 @@ public class ShopTests
     {
         var game = new TestGame().Boot();
         DataModel.PlayerInfo.Gold = gold;
-        game.Run("load carShop", "frames 1");
+        game.Run("click UI/Garage", "frames 1");
         return game;
     }
 
@@ -24,8 +24,10 @@ public class ShopTests
         Assert.True(Badge("UI/Garage"));
         DataModel.Inventory.CurrentCar.Slots[(int)BuyableItemType.Color] = "ColorRed";
 
-        game.Run("load carShop", "frames 1");
+        game.Run("click UI/Garage", "frames 1");
+        Assert.Equal("carShop", Application.loadedLevelName);
         Assert.Equal("CarCorvette", Shown.Id);
+        Assert.Equal("Corvette", TestGame.Label("UI/TopText/Label"));
         Assert.Equal(0.9f, Shown.carResources.bodyMaterial.color.r, 2);
         Assert.True(Badge("UI/Types/Car") && Badge("UI/Types/Color"));
 
@@ -33,7 +35,7 @@ public class ShopTests
             "click UI/Types/Disk", "click UI/List/Cells/DiskChrome", "click UI/Types/Vynil", "click UI/List/Cells/VynilStripes",
             "click UI/Types/Upgrade", "click UI/List/Cells/UpgradeTurbo", "click UI/Back", "frames 1");
         Assert.False(Badge("UI/Types/Car") || Badge("UI/Types/Color") || Badge("UI/Types/Disk"));
-        game.Run("load StartMenu", "frames 1");
+        game.Run("click UI/Back", "frames 1");
         Assert.False(Badge("UI/Garage"));
     }
 
@@ -47,7 +49,7 @@ public class ShopTests
         Assert.Equal(new[] { "ColorRed" }, GameHost.Find("UI/List/Cells").GetComponentsInChildren<ScrollItemView>(false).Select(c => c.name));
         Assert.Equal(0.9f, Shown.carResources.bodyMaterial.color.r, 2);
         Assert.Equal("300", TestGame.Label("UI/Buy/Price"));
-        Assert.Equal("BonusKey", TestGame.Label("UI/Buy/Property0"));
+        Assert.Equal("Bonus", TestGame.Label("UI/Buy/Property0"));
         Assert.Equal("+5%", TestGame.Label("UI/Buy/Value0"));
         Assert.False(GameHost.Find("UI/Buy/Property1").activeSelf);
         Assert.True(GarageItemsObserver.Instance.GetItem("ColorRed").watched);
@@ -79,18 +81,33 @@ public class ShopTests
     }
 
     [Fact]
+    public void APartIsBoughtOnlyForAnOwnedCarAndRecordedOnTheCarShown()
+    {
+        var game = OpenShop(3500);
+        game.Run("click UI/Buy", "click UI/Types/Car", "click UI/List/Cells/CarMustang", "click UI/Types/Color", "click UI/Buy");
+        Assert.Equal(3500, Gold);
+        Assert.Equal("CarCorvette", DataModel.Inventory.CurrentCar.id);
+        Assert.False(DataModel.Inventory.IsCarInInventory("CarMustang"));
+
+        game.Run("click UI/Types/Car", "click UI/List/Cells/CarMustang", "click UI/Buy", "click UI/List/Cells/CarCorvette", "click UI/Types/Color", "click UI/Buy", "click UI/Buy");
+        Assert.Equal(200, Gold);
+        Assert.Equal("ColorRed", DataModel.Inventory.GetCar("CarCorvette").GetIdInSlot(BuyableItemType.Color));
+        Assert.Equal("CarCorvette", DataModel.Inventory.CurrentCar.id);
+    }
+
+    [Fact]
     public void WithoutTheGoldOrTheLevelNothingIsCharged()
     {
         var game = OpenShop(1000);
 
-        game.Run("click UI/Types/Car", "click UI/List/Cells/CarMustang", "click UI/Buy", "frames 1");
+        game.Run("click UI/Types/Disk", "click UI/List/Cells/DiskSport", "click UI/Buy", "frames 1");
+        Assert.Equal("OkWindow(Clone)", ObreDor.Windows.GetLastWindow().name);
+        Assert.Equal("", DataModel.Inventory.CurrentCar.GetIdInSlot(BuyableItemType.Disk));
+
+        game.Run("keydown Escape", "keyup Escape", "frames 1", "click UI/Types/Car", "click UI/List/Cells/CarMustang", "click UI/Buy", "frames 1");
         Assert.Equal("NotEnoughMoney(Clone)", ObreDor.Windows.GetLastWindow().name);
         Assert.False(DataModel.Inventory.IsCarInInventory("CarMustang"));
-
-        game.Run("keydown Escape", "keyup Escape", "frames 1", "click UI/Types/Disk", "click UI/List/Cells/DiskSport", "click UI/Buy", "frames 1");
-        Assert.Equal("OkWindow(Clone)", ObreDor.Windows.GetLastWindow().name);
         Assert.Equal(1000, Gold);
-        Assert.Equal("", DataModel.Inventory.CurrentCar.GetIdInSlot(BuyableItemType.Disk));
     }
 
     [Fact]
@@ -133,6 +150,8 @@ public class ShopTests
     public void BackClosesTheWindowThenUndoesThePreviewThenLeaves()
     {
         var game = OpenShop();
+        game.Run("click UI/Types/Vynil", "click UI/Back", "frames 1");
+        Assert.Null(Shown.carResources.bodyMaterial.mainTexture);
         game.Run("click UI/Types/Car", "click UI/List/Cells/CarMustang", "click UI/Buy", "frames 1");
 
         game.Run("keydown Escape", "keyup Escape", "frames 1");

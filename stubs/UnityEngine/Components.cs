@@ -112,6 +112,8 @@ namespace UnityEngine
         public Color color = Color.white;
         public Texture mainTexture;
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+        public Material() { }
+        public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; floats = new Dictionary<string, float>(source.floats); }
         public void SetFloat(string property, float value) { floats[property] = value; }
         public float GetFloat(string property) { float v; return floats.TryGetValue(property, out v) ? v : 0; }
     }
