@@ -46,6 +46,34 @@ public class DataModel : MonoBehaviour
         IsInitialized = true;
     }
 
+    private void Start()
+    {
+        // Once the data is loaded the country is looked up; a changed one is saved.
+        CountryUtils.GetCountryInformation(country =>
+        {
+            if (country.IsValid)
+            {
+                PlayerInfo.UpdateLoginCredentials(country.countryCode);
+            }
+        });
+    }
+
+    private void OnLevelWasLoaded(int level)
+    {
+        SendUserLoaded();
+    }
+
+    /// <summary>
+    /// Tells the scene's objects (the profile's name) that the player's data is loaded.
+    /// </summary>
+    private static void SendUserLoaded()
+    {
+        foreach (GameObject go in FindObjectsOfType(typeof(GameObject)))
+        {
+            go.SendMessage("OnUserLoaded", SendMessageOptions.DontRequireReceiver);
+        }
+    }
+
     private void Update()
     {
         if (!dataModelChanged)
@@ -87,5 +115,9 @@ public class DataModel : MonoBehaviour
         PlayerInfo.SaveLocal();
         Inventory.SaveLocal();
         RaceManager.SaveLocal();
+        PersonalizationManager.haveCloudInformation = false;
+        // Setting the gold again shows the restored balance to its listeners and sends the model.
+        PlayerInfo.Gold = PlayerInfo.Gold;
+        SendUserLoaded();
     }
 }

@@ -47,7 +47,8 @@ public class GameServerClient
 	public static void Save (string payload, Action<bool> callback = null)
 	{
 		Register (result => {
-			if (!result) {
+			// A model the server already holds for this uid is not sent over until it is restored.
+			if (!result || DataModel.PersonalizationManager.haveCloudInformation) {
 				CallCallback (callback, false);
 				return;
 			}

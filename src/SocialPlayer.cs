@@ -118,6 +118,7 @@ public class SocialPlayer : MonoBehaviour
             if(success){
                 // Persisted so Start signs in again automatically on later launches.
                 DataModel.PlayerInfo.loginedToSocial = true;
+                DataModel.PlayerInfo.MarkAsChanged();
             }
             GameServerClient.CallCallback(callback, success);
         });

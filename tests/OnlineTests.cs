@@ -43,10 +43,11 @@ public class OnlineTests
     [Fact]
     public void WithTheServerDownEveryCallAnswersFalse()
     {
-        var game = new TestGame().Boot();
+        var game = new TestGame();
         var answers = new List<object>();
         ServerDown(() =>
         {
+            game.Boot();
             GameServerClient.Save("{}", r => answers.Add(r));
             GameServerClient.SendProfile(r => answers.Add(r));
             GameServerClient.Ping(r => answers.Add(r.HasError));
@@ -59,20 +60,23 @@ public class OnlineTests
     }
 
     [Fact]
-    public void RestoreReplacesTheLocalDataWithTheSavedModelAndClosesItsWindow()
+    public void AReinstalledPhoneRestoresItsProgressAfterAWaitAndShowsItAtOnce()
     {
         var first = new TestGame().Boot();
+        first.Run("type UI/Profile/Name Alice", "click UI/Profile");
         DataModel.PlayerInfo.Gold = 1234;
         var car = (CarBuyableItem)DataModel.Inventory.CurrentCar.Clone();
         car.id = "CarMustang";
         DataModel.Inventory.AddCar(car);
-        Assert.True(first.WaitFor(() => TestGame.Server.SavedPayload(Uid).Contains("CarMustang")));
+        Assert.True(first.WaitFor(() => (TestGame.Server.SavedPayload(Uid) ?? "").Contains("CarMustang")));
 
-        var second = new TestGame().Boot();
-        Assert.Equal(500, Gold);
-        second.Run("click UI/Cloud/Restore");
+        var second = new TestGame { DeviceId = first.DeviceId }.Boot();
+        second.Run("wait 2", "click UI/Cloud/Restore");
 
         Assert.True(second.WaitFor(() => Gold == 1234));
+        Assert.Equal("Alice", DataModel.PlayerInfo.PlayerName);
+        Assert.Equal("1234", TestGame.Label("UI/Gold/Label"));
+        Assert.Equal("Alice", TestGame.Label("UI/Profile/Name"));
         Assert.True(DataModel.Inventory.IsCarInInventory("CarMustang"));
         second.Run("frames 1");
         Assert.Throws<ArgumentException>(() => GameHost.Find("UI/Cloud"));
@@ -114,6 +118,8 @@ public class OnlineTests
         DataModel.PlayerInfo.PushToken = "push-1";
         Assert.True(game.WaitFor(() => TestGame.Server.Profile(Uid).ContainsKey("token")));
         Assert.Equal("push-1", TestGame.Server.Profile(Uid)["token"]);
+        game.Boot();
+        Assert.Equal("Racer", TestGame.Label("UI/Profile/Name"));
     }
 
     [Fact]
@@ -143,21 +149,23 @@ public class OnlineTests
     }
 
     [Fact]
-    public void TheCountryIsValidOnlyWhenTheServiceSaysSuccess()
+    public void TheCountryFoundAtBootIsKeptAndAFailedLookUpChangesNothing()
     {
-        var game = new TestGame().Boot();
-        Country found = null, failed = null;
-
-        CountryUtils.GetCountryInformation(c => found = c);
+        var game = new TestGame();
+        Country failed = null;
         ServerDown(() =>
         {
+            game.Boot();
             CountryUtils.GetCountryInformation(c => failed = c);
-            Assert.True(game.WaitFor(() => found != null && failed != null));
+            Assert.True(game.WaitFor(() => failed != null));
         });
-
-        Assert.True(found.IsValid);
-        Assert.Equal("LO", found.countryCode);
         Assert.False(failed.IsValid);
+        Assert.Null(DataModel.PlayerInfo.Country);
+
+        game.Boot();
+        Assert.True(game.WaitFor(() => DataModel.PlayerInfo.Country == "LO"));
+        game.Boot();
+        Assert.Equal("LO", DataModel.PlayerInfo.Country);
     }
 
     [Fact]
@@ -169,7 +177,6 @@ public class OnlineTests
         Assert.Contains("achievements shown", game.Run("click UI/Social/Achievements"));
         Assert.True(SocialPlayer.IsLogined);
         Assert.Contains("leaderboards shown", game.Run("click UI/Social/Leaderboards"));
-        DataModel.PlayerInfo.MarkAsChanged();
 
         game.Boot();
         Assert.True(SocialPlayer.IsLogined);

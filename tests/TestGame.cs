@@ -12,6 +12,8 @@ public class TestGame
     public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
     public readonly StringWriter Output = new StringWriter();
     public readonly GameHost Host;
+    /// <summary>The phone's id; a second game given the same one is that phone reinstalled.</summary>
+    public string DeviceId = Guid.NewGuid().ToString("N");
 
     /// <summary>The game server stand-in, on this machine, for every test.</summary>
     public static readonly GameServer Server = new GameServer();
@@ -30,6 +32,7 @@ public class TestGame
     /// <summary>Starts (or restarts) the program on the same saved data.</summary>
     public TestGame Boot()
     {
+        System.Environment.SetEnvironmentVariable("DEVICE_ID", DeviceId);
         Host.Boot(DataPath);
         return this;
     }

@@ -81,8 +81,9 @@ public class GameServer : IDisposable
             }
             if (path == "/api/register")
             {
-                var isNew = registered.Add(uid);
-                Reply(context, 200, new { new_uid = isNew });
+                // A uid is new to the game while the server holds no saved model for it.
+                registered.Add(uid);
+                Reply(context, 200, new { new_uid = !payloads.ContainsKey(uid) });
                 return;
             }
             if (uid == null || !registered.Contains(uid))

@@ -31,6 +31,12 @@ namespace UnityEngine
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return name; }
 
+        /// <summary>The active objects (GameObjects or components) of a type.</summary>
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            return Engine.RootObjects.SelectMany(r => r.GetComponentsInChildren<Transform>(false))
+                .SelectMany(t => new Object[] { t.gameObject }.Concat(t.gameObject.GetComponents<Component>())).Where(type.IsInstanceOfType).ToArray();
+        }
         public static void Destroy(Object obj) { Engine.Destroy(obj, 0); }
         public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
         public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
@@ -128,6 +134,7 @@ namespace UnityEngine
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool received = false;
