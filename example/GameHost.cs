@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.Advertisements;
 
 public class GameHost
 {
@@ -98,6 +99,16 @@ public class GameHost
             case "trigger":
                 Find(a[0]).SendMessage("OnTriggerEnter", Find(a[1]).GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
                 Find(a[1]).SendMessage("OnTriggerEnter", Find(a[0]).GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
+                break;
+            case "drag":
+                var dragged = Find(a[0]);
+                dragged.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+                dragged.SendMessage("OnDrag", new Vector2(Number(a[1]), Number(a[2])), SendMessageOptions.DontRequireReceiver);
+                dragged.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+                break;
+            case "video":
+                Advertisement.VideoAvailable = a[0] != "none";
+                if (Advertisement.VideoAvailable) Advertisement.NextResult = (ShowResult)Enum.Parse(typeof(ShowResult), a[0], true);
                 break;
             case "show": if (a.Length == 0) ShowScreen(); else ShowObject(Find(a[0])); break;
             case "suspend": Engine.Broadcast("OnApplicationPause", true); break;

@@ -141,14 +141,10 @@ public class MenuTests
     {
         var created = GoogleMobileAds.Api.BannerView.Created;
         var game = new TestGame().Boot();
-        var banner = typeof(BannerAds).GetField("bannerView", BindingFlags.NonPublic | BindingFlags.Static);
-        System.Func<bool> shown = () => ((GoogleMobileAds.Api.BannerView)banner.GetValue(null)).IsShown;
-        Assert.True(shown());
+        Assert.Contains("Ads: banner shown", game.Output.ToString());
 
-        game.Run("click UI/Start", "frames 1");
-        Assert.False(shown());
-        game.Run("load MapMenu");
-        Assert.True(shown());
+        Assert.Contains("Ads: banner hidden", game.Run("click UI/Start", "frames 1"));
+        Assert.Contains("Ads: banner shown", game.Run("load MapMenu"));
         Assert.InRange(GoogleMobileAds.Api.BannerView.Created, created, created + 1);
     }
 

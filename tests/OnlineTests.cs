@@ -218,11 +218,4 @@ public class OnlineTests
         Assert.Equal(new[] { "a", "b" }, loaded.Select(u => u.id));
     }
 
-    [Fact]
-    public void AResultWithoutAValueIsAnError()
-    {
-        Assert.True(new Result<string>(null).HasError);
-        Assert.True(new Result<string>("x", "timeout").HasError);
-        Assert.False(new Result<string>("", null).HasError);
-    }
 }

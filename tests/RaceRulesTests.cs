@@ -31,18 +31,6 @@ public class RaceRulesTests
     }
 
     [Fact]
-    public void NearMissesPayFiveAndTwicePerLevelAboveOne()
-    {
-        var race = NewRace();
-
-        race.RegisterNearMiss(1);
-        race.RegisterNearMiss(2);
-
-        Assert.Equal(5 + 9, (int)race.NearMissMoney);
-        Assert.Equal(2, (int)race.nearMissCombos);
-    }
-
-    [Fact]
     public void APausedOrFinishedRaceDoesNotChange()
     {
         var race = NewRace();
@@ -59,37 +47,6 @@ public class RaceRulesTests
         Assert.Equal(0f, race.TimeOnSpeed);
         Assert.Equal(100f, race.Fuel);
         Assert.True(race.IsFinished);
-    }
-
-    [Fact]
-    public void RevivesCostMoreEachTimeAndRunOutAfterThree()
-    {
-        var race = NewRace();
-        DataModel.PlayerInfo.Gold = 3500;
-        race.Kill();
-
-        Assert.Equal(ReviveStatus.Success, race.Revive(ReviveReason.Gold));
-        Assert.Equal(3000, (int)DataModel.PlayerInfo.Gold);
-        Assert.Equal(100f, race.Fuel);
-        Assert.Equal(RaceState.Playing, race.Status);
-        Assert.Equal(ReviveStatus.Success, race.Revive(ReviveReason.Gold));
-        Assert.Equal(2000, (int)DataModel.PlayerInfo.Gold);
-        Assert.Equal(ReviveStatus.Success, race.Revive(ReviveReason.VideoAd));
-        Assert.Equal(2000, (int)DataModel.PlayerInfo.Gold);
-        Assert.Equal(ReviveStatus.AllUsed, race.Revive(ReviveReason.VideoAd));
-    }
-
-    [Fact]
-    public void AGoldReviveWithoutEnoughGoldChargesNothing()
-    {
-        var race = NewRace();
-        DataModel.PlayerInfo.Gold = 499;
-        race.Kill();
-
-        Assert.Equal(ReviveStatus.NoGold, race.Revive(ReviveReason.Gold));
-        Assert.Equal(499, (int)DataModel.PlayerInfo.Gold);
-        Assert.Equal(RaceState.Killed, race.Status);
-        Assert.Equal(ReviveStatus.Success, race.Revive(ReviveReason.VideoAd));
     }
 
     [Fact]

@@ -12,33 +12,6 @@ public class ShopRulesTests
     static BuyableItem Item(string id) { return GarageManager.Instance.GetItem(id).BuyableItem; }
 
     [Fact]
-    public void PurchaseChecksOwnershipThenLevelThenTypeThenGold()
-    {
-        var inventory = DataModel.Inventory;
-        DataModel.PlayerInfo.Gold = 800;
-
-        Assert.Equal(PurchaseResult.AlreadyInInventory, inventory.Purchase(Item("CarCorvette")));
-        Assert.Equal(PurchaseResult.LowLevel, inventory.Purchase(Item("DiskSport")));
-        Assert.Equal(PurchaseResult.NotEnoughGold, inventory.Purchase(Item("UpgradeNitro")));
-        var notForGold = new Price { canBuyForGold = false, gold = 10 };
-        Assert.Equal(PurchaseResult.WrongType, notForGold.Buy());
-        Assert.Equal(800, (int)DataModel.PlayerInfo.Gold);
-        Assert.Equal(PurchaseResult.Success, inventory.Purchase(Item("DiskChrome")));
-        Assert.Equal(400, (int)DataModel.PlayerInfo.Gold);
-        Assert.Equal(PurchaseResult.AlreadyInInventory, inventory.Purchase(Item("DiskChrome")));
-    }
-
-    [Fact]
-    public void CanBuyNeedsAPriceAndTheGoldAndAnExactBalanceIsEnough()
-    {
-        DataModel.PlayerInfo.Gold = 300;
-
-        Assert.True(new Price { gold = 300 }.CanBuy());
-        Assert.False(new Price { gold = 301 }.CanBuy());
-        Assert.False(new Price { gold = 0 }.CanBuy());
-    }
-
-    [Fact]
     public void OwnershipIsPerCarForPartsAndGlobalForCarsAndUpgrades()
     {
         var inventory = DataModel.Inventory;

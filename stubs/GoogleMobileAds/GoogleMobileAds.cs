@@ -1,5 +1,5 @@
-// Stand-in for Google Mobile Ads: a plain ad service whose banner shows and hides, and whose
-// interstitial loads at once, plays when shown and closes on the next frame.
+// Stand-in for Google Mobile Ads: a plain ad service whose banner shows and hides, printing each,
+// and whose interstitial loads at once, plays when shown and closes on the next frame.
 using System;
 using UnityEngine;
 
@@ -26,9 +26,9 @@ namespace GoogleMobileAds.Api
         public bool IsShown { get; private set; }
 
         public BannerView(string adUnitId, AdSize size, AdPosition position) { Created++; }
-        public void LoadAd(AdRequest request) { IsShown = true; }
-        public void Show() { IsShown = true; }
-        public void Hide() { IsShown = false; }
+        public void LoadAd(AdRequest request) { Show(); }
+        public void Show() { IsShown = true; Engine.Output.WriteLine("Ads: banner shown"); }
+        public void Hide() { IsShown = false; Engine.Output.WriteLine("Ads: banner hidden"); }
     }
 
     public class InterstitialAd

@@ -15,7 +15,7 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         static bool initialized;
-        /// <summary>Whether a video is there to show, and how the next one ends (a test may choose).</summary>
+        /// <summary>Whether a video is there to show, and how the next one ends (the start's `video` command chooses).</summary>
         public static bool VideoAvailable = true;
         public static ShowResult NextResult = ShowResult.Finished;
 
