@@ -189,6 +189,7 @@ public class GameHost
             output.WriteLine("  " + c.GetType().Name);
             foreach (var f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => f.DeclaringType != typeof(UnityEngine.Object)))
                 output.WriteLine("    " + f.Name + " = " + Describe(f.GetValue(c)));
+            if (c is UISlider) output.WriteLine("    value = " + Describe(((UISlider)c).value));
         }
     }
 

@@ -30,7 +30,8 @@ public class AchievementWindow : MonoBehaviourExt
         } 
         
         achievementShowable.Show();
-        // Each call starts its own hide timer, so an earlier timer can hide a later popup early.
+        // An earlier popup's hide timer is stopped, so each popup stays its full 3 seconds.
+        StopAllCoroutines();
         StartCoroutine(WaitAndCall(3f, () => { achievementShowable.Hide(); }));
     }
     

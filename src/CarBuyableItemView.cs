@@ -35,6 +35,7 @@ public class CarBuyableItemView : BuyableItemView
 		// The slot index is the itemType cast to int, so each part type has one slot in the car's
 		// list.
 		slots[(int)item.itemType] = item.id;
+		car.ResetStats();
 	}
 
 	public void Revert(BuyableItem item)

@@ -141,7 +141,8 @@ public class CarCollide : MonoBehaviour
                 }
 
             
-            if (DataModel.RaceManager.CurrentRace.Health <= 0)
+            // As in Update, a race already over is not ended and reported again.
+            if (DataModel.RaceManager.CurrentRace.Health <= 0 && !GamePlayManager.instance.IsGameOver())
             {
                 isTotal = true;
 
@@ -154,7 +155,7 @@ public class CarCollide : MonoBehaviour
                 MasterAudio.PlaySoundAndForget("Hit", 1, Time.timeScale);
             }
 
-            if (!isTotal && forwardDot < -0.5f)
+            if (!isTotal && forwardDot < -0.5f && !GamePlayManager.instance.IsGameOver())
             {
                 isTotal = true;
                 GameAnalyticsEvents.ReportCollideTotal();

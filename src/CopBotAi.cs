@@ -20,8 +20,8 @@ public class CopBotAi : MonoBehaviourExt {
 		Vector3 targetVector = target.LeftCopMuzzle.position - transform.position;
 		steerTarget_helper.forward = targetVector;
 		
-		// Raw yaw difference, not wrapped, so values near 360 degrees can appear.
-		float steerValueLR = steerTarget_helper.eulerAngles.y - transform.eulerAngles.y;
+		// Yaw difference the short way round, within -180..180 degrees.
+		float steerValueLR = Mathf.DeltaAngle(transform.eulerAngles.y, steerTarget_helper.eulerAngles.y);
 		control.setSteerL(steerValueLR);
 		control.setSteerR(steerValueLR);
 

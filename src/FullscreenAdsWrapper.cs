@@ -15,7 +15,7 @@ public class FullscreenAdsWrapper
 	private bool cached;
 
 	/// <summary>
-	/// Stays true after closing, while Show would then use a destroyed ad.
+	/// True once the ad has loaded, until it closes or another is made.
 	/// </summary>
 	public bool IsAvailable { get { return cached; } }
 
@@ -31,6 +31,7 @@ public class FullscreenAdsWrapper
 	}
 
 	public void Create(string admobId) {
+		cached = false;
 		interstitial = new InterstitialAd(admobId);		
 
 		var request = new AdRequest.Builder().Build();
@@ -60,5 +61,6 @@ public class FullscreenAdsWrapper
 	private void Destroy() {
 		interstitial.Destroy();
 		interstitial = null;
+		cached = false;
 	}
 }

@@ -63,9 +63,8 @@ public class KeysControll : MonoBehaviour {
         {
             PlayerControl.SendInputSteer(newTranslation);
         }
-        if (Input.GetKey(KeyCode.Space))
+        if (Input.GetKey(KeyCode.Space) && PlayerControl.instance != null)
         {
-            // Unlike steering, this call does not check PlayerControl.instance for null.
             PlayerControl.SendInputBrakes(PlayerControl.instance.control.brakeMax);
         }
 

@@ -129,8 +129,11 @@ public class Loom : MonoBehaviour
 	/// </summary>
 	void OnDisable()
 	{
-		if(instance == this)
+		if(instance == this) {
 			instance = null;
+			// The next use makes a new Loom.
+			initialized = false;
+		}
 	}
 
 	/// <summary>

@@ -92,7 +92,7 @@ public class PlayerControl : MonoBehaviourExt {
 		
 
 		float targetVectorY = steerTarget_helper.eulerAngles.y;
-		float steerValueLR = targetVectorY - transform.eulerAngles.y;
+		float steerValueLR = Mathf.DeltaAngle(transform.eulerAngles.y, targetVectorY);
 		CamSmoothFollow.instance.wantedRotationAngle = targetVectorY;
 		control.setSteerL(steerValueLR);
 		control.setSteerR(steerValueLR);

@@ -48,8 +48,8 @@ public class Price : ISerializable {
    * Проверяет, может ли пользователь купить данную деталь.
    * */
   public bool CanBuy() {
-    // A zero price never counts as buyable; an exact balance does.
-    return gold > 0 &&            /* деталь продается за голд*/
+    // As in Buy: the part must be sold for gold; an exact balance is enough.
+    return canBuyForGold &&       /* деталь продается за голд*/
       !(DataModel.PlayerInfo.Gold < gold);/* хватает голд */
   }
 

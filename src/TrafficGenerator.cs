@@ -260,6 +260,7 @@ public class TrafficGenerator : MonoBehaviour
 				removeList.Add(car);
 				car.myTrack.cars.Remove(car);
 			} else {
+				car.storedOffset = offset;
 				car.RestoreData();
 			}
 		}

@@ -51,9 +51,11 @@ public class pedalTouch : MonoBehaviour
 
     void OnFingerUp(TBFingerUp up)
     {
-        // Any finger lift recentres, whatever the pedal type; unlike OnFingerDown, there is no
-        // null check here.
-        KeysControll.instance.Release();
+        // Any finger lift recentres, whatever the pedal type.
+        if (KeysControll.instance != null)
+        {
+            KeysControll.instance.Release();
+        }
     }
 
 }

@@ -75,6 +75,9 @@ public class reviveButtonTime : MonoBehaviour
                     ReviveForReason();
                 else if (result == UnityEngine.Advertisements.ShowResult.Failed || result == UnityEngine.Advertisements.ShowResult.Skipped)
                 {
+                    // The time the video played is not drained, by any instance it paused.
+                    foreach (reviveButtonTime paused in FindObjectsOfType(typeof(reviveButtonTime)))
+                        paused._previousRealtimeSinceStartup = Time.realtimeSinceStartup;
                     started = true;
                     tapped = false;
                 }

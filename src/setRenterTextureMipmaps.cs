@@ -13,8 +13,7 @@ public class setRenterTextureMipmaps : MonoBehaviour {
 		m_ReflectionTexture.isPowerOfTwo = true;
 		m_ReflectionTexture.hideFlags = HideFlags.DontSave;
 		m_ReflectionTexture.antiAliasing = 1;
-		// Always true here; the useMipMaps field is not read.
-		m_ReflectionTexture.useMipMap = true;
+		m_ReflectionTexture.useMipMap = useMipMaps;
 		cam.targetTexture = m_ReflectionTexture;
 		mat.mainTexture = m_ReflectionTexture;
 	}

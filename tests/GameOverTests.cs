@@ -132,7 +132,8 @@ public class GameOverTests
             Advertisement.NextResult = ShowResult.Skipped;
             game.Run("fingerdown GUI/Revive/ReviveVideo", "seconds 1");
             Assert.Equal(RaceState.Killed, TestGame.Race.Status);
-            Assert.True(Revive("ReviveVideo").GetComponent<reviveButtonTime>().slider.value < 0.98f);
+            // The second that ran is drained from both offers, the five the video played is not.
+            Assert.All(new[] { "ReviveGold", "ReviveVideo" }, which => Assert.InRange(Revive(which).GetComponent<reviveButtonTime>().slider.value, 0.9f, 0.98f));
 
             Advertisement.NextResult = ShowResult.Finished;
             game.Run("fingerdown GUI/Revive/ReviveVideo", "frames 1");

@@ -63,6 +63,25 @@ public class RaceTests
     }
 
     [Fact]
+    public void TheRoadAssistAndTheCopSteerTheShortWayRound()
+    {
+        var game = new TestGame().StartRace();
+        game.Run("seconds 3");
+
+        Player.transform.rotation = Quaternion.Euler(0, 350, 0);
+        game.Run("frames 10");
+        Assert.InRange(Mathf.DeltaAngle(0, Player.transform.eulerAngles.y), -10, 0);
+
+        var cop = GameHost.Find("Effects/CopCar").GetComponent<CopBotAi>();
+        cop.isActive = true;
+        var muzzle = cop.target.LeftCopMuzzle.position;
+        cop.transform.position = muzzle - Quaternion.Euler(0, 10, 0) * Vector3.forward * 30;
+        cop.transform.rotation = Quaternion.Euler(0, 350, 0);
+        game.Run("seconds 1");
+        Assert.InRange(Mathf.DeltaAngle(0, cop.transform.eulerAngles.y), -10, 20);
+    }
+
+    [Fact]
     public void TiltSteersWithTheTiltControl()
     {
         var game = new TestGame().Boot();
@@ -173,6 +192,23 @@ public class RaceTests
         TestGame.Race.Health = 0;
         game.Run("frames 1");
         Assert.Equal(RaceState.Killed, TestGame.Race.Status);
+    }
+
+    [Fact]
+    public void AWreckIsReportedOnceWhateverHitsItAfter()
+    {
+        var game = new TestGame().StartRace();
+        game.Run("seconds 6");
+        var cars = TrafficGenerator.instance.carList;
+        var crash = Player.GetComponent<CarVisuals>().crashEffect;
+
+        TestGame.Race.Health = 3;
+        game.Run("collide PlayerCar Traffic/" + cars.First().name);
+        Assert.Equal(RaceState.Killed, TestGame.Race.Status);
+        Assert.True(crash.isPlaying);
+        crash.Stop();
+        game.Run("collide PlayerCar Traffic/" + cars.Last().name);
+        Assert.False(crash.isPlaying);
     }
 
     [Fact]

@@ -1,5 +1,5 @@
 // Stand-in for the engine's video ads service (UnityEngine.Advertisements): a plain service
-// whose video plays and closes.
+// whose video plays for VideoSeconds of real time, with no frame run meanwhile, and closes.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -18,6 +18,7 @@ namespace UnityEngine.Advertisements
         /// <summary>Whether a video is there to show, and how the next one ends (the start's `video` command chooses).</summary>
         public static bool VideoAvailable = true;
         public static ShowResult NextResult = ShowResult.Finished;
+        public static float VideoSeconds = 5;
 
         public static bool isSupported { get { return true; } }
         public static bool allowPrecache { get; set; }
@@ -26,6 +27,7 @@ namespace UnityEngine.Advertisements
 
         public static void Show(string placement, ShowOptions options)
         {
+            Time.PassRealTime(VideoSeconds);
             Engine.Output.WriteLine("Ads: video " + NextResult);
             if (options != null && options.resultCallback != null) options.resultCallback(NextResult);
         }

@@ -65,6 +65,8 @@ namespace UnityEngine
             frameCount++;
         }
 
+        internal static void PassRealTime(float seconds) { realtimeSinceStartup += seconds; }
+
         internal static void Reset()
         {
             scale = 1; deltaTime = 0; time = 0; realtimeSinceStartup = 0; frameCount = 0;

@@ -26,8 +26,8 @@ public class CarControl : MonoBehaviour
     float steerL, steerR;
     float speed;
 
-    public void setSteerL(float value) { steerL = Mathf.Repeat(value + 180, 360) - 180; }
-    public void setSteerR(float value) { steerR = Mathf.Repeat(value + 180, 360) - 180; }
+    public void setSteerL(float value) { steerL = value; }
+    public void setSteerR(float value) { steerR = value; }
 
     void FixedUpdate()
     {
