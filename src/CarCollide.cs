@@ -169,7 +169,7 @@ public class CarCollide : MonoBehaviour
                     carvisual.crashEffect.transform.position = collision.contacts[0].point;
                     carvisual.crashEffect.Play();
                 }
-                GameAnalyticsEvents.ReportСarCrash();
+                GameAnalyticsEvents.ReportCarCrash();
             }
             else
             {

@@ -74,11 +74,7 @@ public class GameAnalyticsEvents
 	{
 	}
 
-	/// <summary>
-	/// The first C in this name is a Cyrillic letter, so a call typed with a Latin C will not
-	/// resolve.
-	/// </summary>
-	public static void ReportСarCrash()
+	public static void ReportCarCrash()
 	{
 	}
 
