@@ -1,11 +1,8 @@
-using MiniJSON;
 using System;
 using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
 
 using System.Collections;
-
-using Jsoner = MiniJSON.Json;
 
 using UnityEngine;
 

@@ -1,8 +1,4 @@
-using MiniJSON;
 using UnityEngine.SocialPlatforms;
-
-
-using Jsoner = MiniJSON.Json;
 
 using UnityEngine;
 

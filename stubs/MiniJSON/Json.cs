@@ -1,4 +1,4 @@
-// Stand-in for MiniJSON (Facebook.MiniJSON.Json and MiniJSON.Json), handing on to
+// Stand-in for MiniJSON (Facebook.MiniJSON.Json), handing on to
 // System.Text.Json: objects become Dictionary<string, object>, arrays List<object>, whole numbers
 // long, other numbers double; anything else is written as its string.
 using System.Collections;
@@ -85,14 +85,5 @@ namespace Facebook.MiniJSON
             else if (value is System.Enum) w.WriteNumberValue(System.Convert.ToInt64(value));
             else w.WriteStringValue(value.ToString());
         }
-    }
-}
-
-namespace MiniJSON
-{
-    public static class Json
-    {
-        public static object Deserialize(string json) { return Facebook.MiniJSON.Json.Deserialize(json); }
-        public static string Serialize(object obj) { return Facebook.MiniJSON.Json.Serialize(obj); }
     }
 }
