@@ -49,8 +49,7 @@ public class AssetsLoader
     public static T LoadResource<T>(string fileName) where T : UnityEngine.Object
     {
         // Returns null if nothing at this path loads as type T.
-        var buyableItemView = Resources.Load<T>(fileName);
-        return buyableItemView;
+        return Resources.Load<T>(fileName);
     }
 
     public static string GetFileName(string id, string directory)

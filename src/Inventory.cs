@@ -112,16 +112,16 @@ public class Inventory : MonoBehaviour, ISaveable, ISerializable
 
     public void SaveCarProperties()
     {
-        CarBuyableItem gigaCar = GarageCarController.Instance.currentCar.CarBuyableItem;
+        CarBuyableItem garageCar = GarageCarController.Instance.currentCar.CarBuyableItem;
         // Assigning through the property raises CarChangedEvent with the garage car.
-        CurrentCar = gigaCar;
+        CurrentCar = garageCar;
         for (int i = 0; i < boughtCars.Count; i++)
         {
-            if (gigaCar.id == boughtCars[i].id)
+            if (garageCar.id == boughtCars[i].id)
             {
                 // Swapping the matching entry keeps the owned list and CurrentCar pointing at the
                 // same object.
-                boughtCars[i] = gigaCar;
+                boughtCars[i] = garageCar;
                 break;
             }
         }

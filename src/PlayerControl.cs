@@ -19,11 +19,11 @@ public class PlayerControl : MonoBehaviourExt {
 	public GameObject opposingLaneGui;
 	public UILabel opposingLaneTime;
 	
-	int borderLayer;
+	int mobLayer;
 	void Awake () {
 		instance = this;
 		steerTarget_helper = new GameObject(){hideFlags = HideFlags.HideAndDontSave}.transform;
-		borderLayer = LayerMask.NameToLayer("MobLayer");
+		mobLayer = LayerMask.NameToLayer("MobLayer");
 	}
 	private void SetPoints(float delta){
 		GamePlayManager.instance.SetDistance(delta);
@@ -121,7 +121,7 @@ public class PlayerControl : MonoBehaviourExt {
 		
 		int layerMask = -1;
 		// Every layer except MobLayer, so the rays ignore those colliders.
-		layerMask &= ~(1 << borderLayer);
+		layerMask &= ~(1 << mobLayer);
 
 		Physics.Raycast (control.transform.position, -plusdir, out hit2, 1000, layerMask);
 		
