@@ -16,7 +16,7 @@ public class ApplifierVideoAds : IVideoAds
     }
     public bool CanShowVideo()
     {
-        return Advertisement.isSupported && (bool)Advertisement.isReady(null);
+        return Advertisement.isSupported && Advertisement.isReady(null);
     }
     public void ShowVideo(System.Action<ShowResult> completed)
     {

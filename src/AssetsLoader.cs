@@ -64,7 +64,6 @@ public class AssetsLoader
         var itemTypeNames = Enum.GetNames(typeof(BuyableItemType));
         // Picks the first enum name the id starts with, so "CarX" maps to "Car"; returns null when
         // none match, and enum order decides overlapping prefixes.
-        var directory = itemTypeNames.FirstOrDefault(id.StartsWith);
-        return directory;
+        return itemTypeNames.FirstOrDefault(id.StartsWith);
     }
 }

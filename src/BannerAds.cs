@@ -4,10 +4,6 @@ using GoogleMobileAds.Api;
 public class BannerAds : MonoBehaviour {
 	private static BannerView bannerView;
 
-	public BannerAds ()
-	{
-	}
-
 	void Awake ()
 	{
 		// Kept across scenes so OnLevelWasLoaded runs after each load.

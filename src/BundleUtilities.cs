@@ -33,9 +33,7 @@ public class BundleUtilities
 	public static string BundleIdentifier
 	{
 		get{
-			AndroidJavaObject mCurrentActivity = CurrentActivity;
-			var answer = mCurrentActivity.Call<string>("getPackageName");
-			return answer;
+			return CurrentActivity.Call<string>("getPackageName");
 		}
 	}
 

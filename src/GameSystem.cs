@@ -31,9 +31,7 @@ public class GameSystem : MonoBehaviour {
 	public static int RandomRange(int min,int max)
 	{
 		// For ints, max is exclusive: (0, 3) yields 0, 1 or 2.
-		int randomInt =  Random.Range(min,max); 
-		
-		return randomInt;
+		return Random.Range(min,max);
 	}
 	
 	//Returns a random int for the key and shifts it when it came up more than allow times in a row
@@ -89,9 +87,7 @@ public class GameSystem : MonoBehaviour {
 	public static float RandomRange(float min,float max)
 	{
 		// For floats, both ends are inclusive.
-		float randomFloat = Random.Range(min,max);
-		
-		return randomFloat;
+		return Random.Range(min,max);
 	}
 	
 	//Map a value from one range to the other

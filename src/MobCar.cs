@@ -161,7 +161,7 @@ public class MobCar : MonoBehaviour {
 		// and joint wired up.
 		if (target == null) {
 			target = new GameObject().transform;
-			target.name = ""+name+"_target";
+			target.name = name+"_target";
 			target.parent = gameObject.transform.parent;
 			target.hideFlags = HideFlags.HideAndDontSave;
 			

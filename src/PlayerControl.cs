@@ -30,8 +30,7 @@ public class PlayerControl : MonoBehaviourExt {
 	}
 	private bool outOfFuel()
 	{
-		if (DataModel.RaceManager.CurrentRace.Fuel <= 0) return true;
-		else return false;
+		return DataModel.RaceManager.CurrentRace.Fuel <= 0;
 	}
 	float lastDistance;
 	int lastDirDetectionCounts = 0;
@@ -162,12 +161,11 @@ public class PlayerControl : MonoBehaviourExt {
 	/// </summary>
 	public static bool SendInputGas (float gas) {
 		var control = instance.control;
-		var result = true;
 		if(!instance.outOfFuel())
 			control.motorInput = 1;
 		else control.motorInput = 0;
 		
-		return result;
+		return true;
 	}
 	
 	public static bool SendInputBrakes (float brakes) {

@@ -81,14 +81,14 @@ public class RoadTileLoader : MonoBehaviour {
 			int tileIndex = Random.Range(0, 2);
 			// Past 3 distance the tile at index 3 is used once, then a random tile of any index
 			// with a chance that grows with distance, e.g. at 10 tickets above 90 qualify.
-			if ((int)(float)DataModel.RaceManager.CurrentRace.Distance > 3)
+			if ((int)DataModel.RaceManager.CurrentRace.Distance > 3)
 			{
 				if (!on3milesCurve)
 				{
 					on3milesCurve = true;
 					tileIndex = 3;
 				}
-				else if (ticket > 100 - (int)(float)DataModel.RaceManager.CurrentRace.Distance)
+				else if (ticket > 100 - (int)DataModel.RaceManager.CurrentRace.Distance)
 				{
 					tileIndex = GameSystem.RandomRange(0, prefabs.Count);
 				}

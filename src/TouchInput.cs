@@ -42,11 +42,7 @@ public class TouchInput : UnityEngine.MonoBehaviour
 		return touchDown;
 	}
 	public static bool isTouchUp(){
-		bool result = false;
-		if(UnityEngine.Input.touchCount > 0)
-			result = UnityEngine.Input.GetTouch(0).phase == UnityEngine.TouchPhase.Ended;
-		
-		return result;
+		return UnityEngine.Input.touchCount > 0 && UnityEngine.Input.GetTouch(0).phase == UnityEngine.TouchPhase.Ended;
 	}
 	
 	public static bool isTap(){
@@ -86,11 +82,7 @@ public class TouchInput : UnityEngine.MonoBehaviour
 	
 	private static bool checkForGUI (UnityEngine.Vector2 click_position){
 		// Taps inside this fixed screen-pixel region on the right are ignored.
-		if (click_position.x>920.0 && click_position.y>300.0 && click_position.y<530.0){
-			return true;
-		}else{
-			return false;
-		}
+		return click_position.x>920.0 && click_position.y>300.0 && click_position.y<530.0;
 	}
 	
 	public static void resetTap(){

@@ -197,7 +197,7 @@ public class TrafficGenerator : MonoBehaviour
 
 		}
 
-		float dist = (float)DataModel.RaceManager.CurrentRace.Distance;
+		float dist = DataModel.RaceManager.CurrentRace.Distance;
 		if (dist > 20)
 		{
 			spawnOffset = Mathf.Max(25, spawnOffset - dist / 3);

@@ -4,10 +4,6 @@ using UnityEngine;
 /// Disable parent transform.
 /// </summary>
 public class disableParentTransform : MonoBehaviour {
-    public disableParentTransform()
-    {
-    }
-
     /// <summary>
     /// Deactivating the parent hides this object too; a root object has a null parent here.
     /// </summary>
