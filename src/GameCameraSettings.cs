@@ -8,11 +8,11 @@ public class GameCameraSettings : MonoBehaviour {
 	void Start () {
 		// Any other setting leaves the follow distance and height set in the inspector.
 		if (Constants.Default.GameCameraSettings == Constants.CameraType.DEFAULT) {
-			follow.distance = 14.3f;
-			follow.height = 9.25f;
+			follow.distance = Constants.Default.cameraFarDistance;
+			follow.height = Constants.Default.cameraFarHeight;
 		} else if (Constants.Default.GameCameraSettings == Constants.CameraType.NEAR) {
-			follow.distance = 9.3f;
-			follow.height = 5.8f;
+			follow.distance = Constants.Default.cameraNearDistance;
+			follow.height = Constants.Default.cameraNearHeight;
 		}
 	}
 }

@@ -1,6 +1,7 @@
 #region
 
 using CodeStage.AntiCheat.ObscuredTypes;
+using Constants;
 using System;
 using UnityEngine;
 
@@ -55,9 +56,9 @@ public class Race {
             return;
         }
         nearMissCombos++;
-        ObscuredInt money = 5;
+        ObscuredInt money = Default.NEAR_MISS_MONEY;
         if (comboLevel > 1) {
-            money += comboLevel * 2;
+            money += comboLevel * Default.COMBO_MULTIPLIER_MONEY;
         }
         NearMissMoney = (ObscuredInt)((int)NearMissMoney + (int)money);
     }
@@ -86,7 +87,7 @@ public class Race {
     /// </summary>
     public ObscuredInt TimeOnSpeedMoney {
         get {
-            return (int)(TimeOnSpeed * 15f);
+            return (int)(TimeOnSpeed * Default.TIME_OVER_N_MULTIPLIER_MONEY);
         }
     }
 
@@ -102,12 +103,12 @@ public class Race {
         }
         timeOnSpeed += delta;
         // Speed time also earns 25 points per unit.
-        AddPoints(delta * 25f);
+        AddPoints(delta * Default.TIME_OVER_N_SCORE_MULTIPLIER);
     }
 
     public ObscuredInt DistanceMoney {
         get {
-            return (int)(Distance * 10);
+            return (int)(Distance * Default.DISTANCE_MULTIPLIER_MONEY);
         }
     }
 
@@ -126,7 +127,7 @@ public class Race {
         int d1 = (int)distance;
         distance += delta;
         int d2 = ((int)distance) - d1;
-        AddPoints(delta * 15f);
+        AddPoints(delta * Default.DISTANCE_SCORE_MULTIPLIER);
         OnDistanceChangedEvent(this, d2);
     }
 
@@ -141,12 +142,12 @@ public class Race {
             return;
         }
         timeOnLane += delta;
-        AddPoints(delta * 15f);
+        AddPoints(delta * Default.TIME_ON_LANE_SCORE_MULTIPLIER);
     }
 
     public ObscuredInt TimeOnLaneMoney {
         get {
-            return (int)(TimeOnLane * 25f);
+            return (int)(TimeOnLane * Default.TIME_ON_LANE_MULTIPLIER_MONEY);
         }
     }
 
@@ -188,7 +189,7 @@ public class Race {
             // The event and the 5-points-per-coin bonus receive the difference, not the new total.
             int delta = (int)value - (int)coins;
             coins = value;
-            AddPoints(delta * 5);
+            AddPoints(delta * Default.NEAR_MISS_SCORE_MULTIPLIER);
             OnCoinsChangedEvent(this, delta);
         }
     }
